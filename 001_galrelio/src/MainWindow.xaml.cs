@@ -66,6 +66,7 @@ namespace galrelio
                     {
                         // Setting Topmost on and then off again brings the window to the front
                         // without leaving it always on top.
+                        this.Visibility = Visibility.Visible;
                         this.Topmost = true;
                         this.WindowState = WindowState.Normal;
                         this.Topmost = false;
