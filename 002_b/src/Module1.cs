@@ -31,369 +31,373 @@ namespace b
 		[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 		public unsafe extern static void* EncodePointer(void* Ptr);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "RaiseLengthError", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void RaiseLengthError(sbyte* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "RaiseOutOfRange", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void RaiseOutOfRange(sbyte* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__CxxUnregisterExceptionObject", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void __CxxUnregisterExceptionObject(void* p0, int p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__CxxQueryExceptionSize", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern static int __CxxQueryExceptionSize();
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__CxxDetectRethrow", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int __CxxDetectRethrow(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__CxxRegisterExceptionObject", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int __CxxRegisterExceptionObject(void* p0, void* p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__CxxExceptionFilter", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int __CxxExceptionFilter(void* p0, void* p1, int p2, void* p3);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "new", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static void* @new(uint p0);
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "ConstructException", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 		internal extern unsafe static std.exception* ConstructException(std.exception* p0, std.exception* p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_CxxThrowException", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "memmove", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void* memmove(void* p0, void* p1, uint p2);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "DeleteArray", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void DeleteArray(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "delete", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void delete(void* p0);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "DestroyException", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static void DestroyException(std.exception* p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "ConstructException", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static std.exception* ConstructException(std.exception* p0, sbyte** p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "OrphanAll", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static void OrphanAll(std._Container_base0* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "vswprintf_s", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal unsafe extern static int vswprintf_s(char* p0, uint p1, char* p2, sbyte* p3);
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_vscwprintf", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern unsafe static int _vscwprintf(char* p0, sbyte* p1);
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+		[DllImport("MSVCR100.dll", EntryPoint = "GetHInstanceAt", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		unsafe internal extern static HINSTANCE__* GetHInstanceAt(ATL.CAtlBaseModule* p0, int p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "FindResourceExW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		internal extern unsafe static HRSRC__* FindResourceExW(HINSTANCE__* p0, char* p1, char* p2, ushort p3);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "FindResourceW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static HRSRC__* FindResourceW(HINSTANCE__* p0, char* p1, char* p2);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "LoadResource", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void* LoadResource(HINSTANCE__* p0, HRSRC__* p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "LockResource", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void* LockResource(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "SizeofResource", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		internal extern unsafe static uint SizeofResource(HINSTANCE__* p0, HRSRC__* p1);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "InterlockedIncrement", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int InterlockedIncrement(int* p0);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "memmove_s", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal unsafe extern static int memmove_s(void* p0, uint p1, void* p2, uint p3);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "InterlockedDecrement", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal unsafe extern static int InterlockedDecrement(int* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "wcschr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal unsafe extern static char* wcschr(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_wcsicmp", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int _wcsicmp(char* p0, char* p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_CancelUpload", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern static void AF_CancelUpload(long p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_GetUsedSpace", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern static long AF_GetUsedSpace();
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_GetFreeSpace", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern static long AF_GetFreeSpace();
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_Logout", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern static int AF_Logout();
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_Login", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern unsafe static int AF_Login(char* p0, char* p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_RenameFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int AF_RenameFile(long p0, char* p1, AF_FileInfo* p2);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_GetFileInfo", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int AF_GetFileInfo(long p0, AF_FileInfo* p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_GetFileList", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern unsafe static int AF_GetFileList(long p0, [MarshalAs(UnmanagedType.U1)] bool p1, std.ba* p2);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_DeleteFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern static int AF_DeleteFile(long p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_CreateFolder", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int AF_CreateFolder(long p0, char* p1, AF_FileInfo* p2);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "wcsncpy", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static char* wcsncpy(char* p0, char* p1, uint p2);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "GetSystemTime", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void GetSystemTime(_SYSTEMTIME* p0);
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "GetModuleFileNameW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		internal extern unsafe static uint GetModuleFileNameW(HINSTANCE__* p0, char* p1, uint p2);
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_GetErrorText", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern unsafe static char* AF_GetErrorText(int p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "SystemTimeToFileTime", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int SystemTimeToFileTime(_SYSTEMTIME* p0, _FILETIME* p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_wtoi", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal unsafe extern static int _wtoi(char* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "CloseHandle", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int CloseHandle(void* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "CreateFileW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void* CreateFileW(char* p0, uint p1, uint p2, _SECURITY_ATTRIBUTES* p3, uint p4, uint p5, void* p6);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 		[SuppressUnmanagedCodeSecurity]
+		[DllImport("MSVCR100.dll", EntryPoint = "NewArray", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal unsafe extern static void* NewArray(uint p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "memcpy_s", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int memcpy_s(void* p0, uint p1, void* p2, uint p3);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "wmemcpy_s", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal unsafe extern static int wmemcpy_s(char* p0, uint p1, char* p2, uint p3);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_GetFilePointer", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static long AF_GetFilePointer(char* p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_SetFilePointer", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static long AF_SetFilePointer(char* p0, long p1);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_CloseFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int AF_CloseFile(char* p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_ReadFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int AF_ReadFile(char* p0, byte* p1, int p2);
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_WriteFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int AF_WriteFile(char* p0, byte* p1, int p2);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("AF.dll", EntryPoint = "AF_CreateFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int AF_CreateFile(long p0, char* p1, long p2, uint p3, uint p4, [MarshalAs(UnmanagedType.U1)] bool p5, char* p6);
 
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__RTDynamicCast", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern unsafe static void* __RTDynamicCast(void* p0, int p1, void* p2, void* p3, int p4);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "wcsrchr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal unsafe extern static char* wcsrchr(char* p0, [MarshalAs(UnmanagedType.U2)] char p1);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_wcslwr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal unsafe extern static char* _wcslwr(char* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_wcsupr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal unsafe extern static char* _wcsupr(char* p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "realloc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void* realloc(void* p0, uint p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "malloc", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void* malloc(uint p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "wcsstr", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static char* wcsstr(char* p0, char* p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "DeleteFileW", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static int DeleteFileW(char* p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_waccess", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern unsafe static int _waccess(char* p0, int p1);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "free", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal unsafe extern static void free(void* p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "DeleteCriticalSection", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern unsafe static void DeleteCriticalSection(_RTL_CRITICAL_SECTION* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 		[SuppressUnmanagedCodeSecurity]
+		[DllImport("MSVCR100.dll", EntryPoint = "_getFiberPtrId", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern unsafe static void* _getFiberPtrId();
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_amsg_exit", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern static void _amsg_exit(int p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 		[SuppressUnmanagedCodeSecurity]
+		[DllImport("MSVCR100.dll", EntryPoint = "__security_init_cookie", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		internal extern static void __security_init_cookie();
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
+		[DllImport("KERNEL32.dll", EntryPoint = "Sleep", CallingConvention = CallingConvention.StdCall, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern static void Sleep(uint p0);
 
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "_cexit", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal extern static void _cexit();
 
 		[SuppressUnmanagedCodeSecurity]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "__FrameUnwindFilter", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		internal unsafe extern static int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
 		[MethodImpl(MethodImplOptions.Unmanaged)]
-		[DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+		[DllImport("MSVCR100.dll", EntryPoint = "terminate", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal extern static void terminate();
 
