@@ -1020,6 +1020,7 @@ namespace b
 			{
 				Module1.CloseHandle((void*)handle);
 			}
+			*(int*)self = -1;
 		}
 
 		/// <summary>
