@@ -31,16 +31,35 @@ namespace b
 		internal static uint na;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static unsafe delegate* <void>* nb;
+		internal static unsafe void* nb;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static unsafe delegate* <void>* nc;
+		internal static unsafe void* nc;
 
 		internal static uint __native_dllmain_reason = uint.MaxValue;
 
 		internal static uint __native_vcclrit_reason = uint.MaxValue;
 
 		internal static __enative_startup_state __native_startup_state;
+
+		/// <summary>
+		/// The module constructor: a LanguageSupport on the stack carries the message of the stage
+		/// that runs, and is destroyed whatever happens.
+		/// </summary>
+		[SecuritySafeCritical]
+		unsafe static Module1()
+		{
+			LanguageSupport languageSupport;
+			Module1.ConstructLanguageSupport(&languageSupport);
+			try
+			{
+				Module1.InitializeModule(&languageSupport);
+			}
+			finally
+			{
+				Module1.DestroyLanguageSupport(&languageSupport);
+			}
+		}
 
 		/// <summary>
 		/// std::wstring assign(ptr, count). A source inside this string keeps the part from its
@@ -662,9 +681,9 @@ namespace b
 		{
 			fixed (uint* size = &Module1.na)
 			{
-				fixed (delegate* <void>** end = &Module1.nc)
+				fixed (void** end = &Module1.nc)
 				{
-					fixed (delegate* <void>** begin = &Module1.nb)
+					fixed (void** begin = &Module1.nb)
 					{
 						return Module1._atexit_helper(func, size, end, begin);
 					}
@@ -680,9 +699,9 @@ namespace b
 		{
 			fixed (uint* size = &Module1.__exit_list_size_app_domain)
 			{
-				fixed (delegate* <void>** begin = &Module1.__onexitbegin_app_domain)
+				fixed (void** begin = &Module1.__onexitbegin_app_domain)
 				{
-					fixed (delegate* <void>** end = &Module1.__onexitend_app_domain)
+					fixed (void** end = &Module1.__onexitend_app_domain)
 					{
 						Module1.RunExitList(size, begin, end);
 					}
@@ -698,9 +717,9 @@ namespace b
 		{
 			fixed (uint* size = &Module1.na)
 			{
-				fixed (delegate* <void>** begin = &Module1.nb)
+				fixed (void** begin = &Module1.nb)
 				{
-					fixed (delegate* <void>** end = &Module1.nc)
+					fixed (void** end = &Module1.nc)
 					{
 						Module1.RunExitList(size, begin, end);
 					}
@@ -714,7 +733,7 @@ namespace b
 		/// released, the block freed and the list emptied. A list never set up does nothing.
 		/// </summary>
 		[SecurityCritical]
-		private unsafe static void RunExitList(uint* size, delegate* <void>** begin, delegate* <void>** end)
+		private unsafe static void RunExitList(uint* size, void** begin, void** end)
 		{
 			if (*size == 0u)
 			{

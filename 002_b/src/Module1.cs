@@ -425,11 +425,13 @@ namespace b
 		[System.Runtime.CompilerServices.FixedAddressValueType]
 		internal static uint __exit_list_size_app_domain;
 
+		// The exit lists' begin and end pointers are typed void* and void**, not delegate* <void>*
+		// and delegate* <void>**: Mono's runtime cannot load a pointer to a function pointer type.
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static unsafe delegate* <void>* __onexitbegin_app_domain;
+		internal static unsafe void* __onexitbegin_app_domain;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static unsafe delegate* <void>* __onexitend_app_domain;
+		internal static unsafe void* __onexitend_app_domain;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
 		internal static unsafe void* lockObjectHandle;
@@ -2572,7 +2574,7 @@ namespace b
 		/// EncodePointer and decoded only inside the lock.
 		/// </summary>
 		[SecurityCritical]
-		internal unsafe static int _atexit_helper(delegate* <void> func, uint* __pexit_list_size, delegate* <void>** __ponexitend_e, delegate* <void>** __ponexitbegin_e)
+		internal unsafe static int _atexit_helper(delegate* <void> func, uint* __pexit_list_size, void** __ponexitend_e, void** __ponexitbegin_e)
 		{
 			bool lockTaken = true;
 			delegate* <void> added = null;
@@ -2586,8 +2588,8 @@ namespace b
 				{
 					try
 					{
-						delegate* <void>* begin = (delegate* <void>*)Module1.DecodePointer((void*)(*(int*)__ponexitbegin_e));
-						delegate* <void>* end = (delegate* <void>*)Module1.DecodePointer((void*)(*(int*)__ponexitend_e));
+						void* begin = (delegate* <void>*)Module1.DecodePointer((void*)(*(int*)__ponexitbegin_e));
+						void* end = (delegate* <void>*)Module1.DecodePointer((void*)(*(int*)__ponexitend_e));
 						int usedBytes = (int)((long)end - (long)begin);
 						// Entries are 4 bytes. Growth starts once the used entries reach the
 						// stored capacity.
