@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace galrelio
 {
@@ -12,8 +13,11 @@ namespace galrelio
     class INIOperationClass
     {
         /// <summary>
-        /// A missing file, section or key gives sDefault.
+        /// A missing file, section or key gives sDefault. Reads and writes hold the same lock
+        /// (Synchronized on a static method locks the class), so a read never sees a file that a
+        /// write is rewriting.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static string INIGetStringValue(string sFile, string sSection, string sKey, string sDefault)
         {
             if (!File.Exists(sFile)) return sDefault;
@@ -31,6 +35,7 @@ namespace galrelio
         /// Replaces the key's value, or adds the key at the end of its section, adding the section
         /// at the end of the file when it is missing. Every other line is kept as it was.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void INIWriteValue(string sFile, string sSection, string sKey, string sValue)
         {
             List<string> lines = new List<string>();

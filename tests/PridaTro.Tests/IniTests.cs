@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using galrelio;
 using Xunit;
@@ -33,6 +34,23 @@ namespace PridaTro.Tests
             Assert.Equal("x", INIOperationClass.INIGetStringValue(file, "AppLite", "Other", ""));
             Assert.Equal("0409", INIOperationClass.INIGetStringValue(file, "AppInfo", "Language", ""));
             Assert.Equal(5, File.ReadAllLines(file).Length);
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void LanguageReadStartedBesideTheHandleWriteSeesTheWholeFile()
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "[AppInfo]\r\nLanguage=0407\r\n");
+
+            for (int i = 0; i < 300; i++)
+            {
+                // As MainWindow.init starts init_back, then MainWindow_Loaded calls initMsg.
+                Func<string> read = () => INIOperationClass.INIGetStringValue(file, "AppInfo", "Language", "0409");
+                IAsyncResult pending = read.BeginInvoke(null, null);
+                INIOperationClass.INIWriteValue(file, "AppLite", "Handle", i.ToString());
+                Assert.Equal("0407", read.EndInvoke(pending));
+            }
             File.Delete(file);
         }
     }
