@@ -87,9 +87,8 @@ namespace galrelio
             if (sender != null && sender is TextBtn) { 
                 TextBtn btn = ((TextBtn) sender); 
                 string val = (string)args.NewValue;
-                // A null new value, such as after ClearValue, throws here because ToLower is
-                // called on it.
-                if (val.ToLower().CompareTo("false") == 0) { 
+                // A null new value, such as after ClearValue, enables the button.
+                if (val != null && val.ToLower().CompareTo("false") == 0) { 
                     btn.grd.IsEnabled = false;
                     btn.bd.Visibility = Visibility.Visible;
                 }

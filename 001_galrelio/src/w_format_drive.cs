@@ -11,16 +11,17 @@ namespace galrelio
     public partial class w_format_drive : Window
     {
         /// <summary>
-        /// Codes: 1 format, 5 skip, 2 cancel. Static and starting at 2, so it keeps the last value
-        /// across instances.
+        /// Codes: 1 format, 5 skip, 2 cancel. Starts at 2 in each dialog, so a dialog closed
+        /// without a button reports cancel.
         /// </summary>
-        private static int m_nResult = 2;
+        private int m_nResult = 2;
+        // This dialog's text: its path in place of "%1", which the shared text keeps.
+        private dataXml_mui_text_item m_info = new dataXml_mui_text_item();
         public w_format_drive(String sPath)
         {
-            // Rewrites the shared localized text in place, so after the first call "%1" is gone
-            // and later paths are not inserted. This runs before the null check in the Loaded
-            // handler, so the main window must exist.
-            global.m_wnd.m_data_mui.m_w_format_drive_Click_Format_to_.Text = global.m_wnd.m_data_mui.m_w_format_drive_Click_Format_to_.Text.Replace("%1", sPath);            
+            // This runs before the null check in the Loaded handler, so the main window must
+            // exist.
+            m_info.Text = global.m_wnd.m_data_mui.m_w_format_drive_Click_Format_to_.Text.Replace("%1", sPath);            
 
             InitializeComponent();
         }
@@ -34,7 +35,7 @@ namespace galrelio
 
             FontFamily = new System.Windows.Media.FontFamily(global.m_wnd.m_data_mui.m_mui.FontFamily);
 
-            tb_info.DataContext = global.m_wnd.m_data_mui.m_w_format_drive_Click_Format_to_;
+            tb_info.DataContext = m_info;
             btn_format.DataContext = global.m_wnd.m_data_mui.m_w_format_drive_Format;
             btn_skip.DataContext = global.m_wnd.m_data_mui.m_w_format_drive_Skip;
             btn_cancel.DataContext = global.m_wnd.m_data_mui.m_w_message_box_Cancel;
@@ -60,7 +61,7 @@ namespace galrelio
         private void btn_format_RT_Click(object sender, RoutedEventArgs e)
         {
             String sText = global.m_wnd.m_data_mui.m_w_format_drive_Formatting_will_erase_.Text;
-            // Both share the static result field, so this check reads the value from that prompt.
+            // The prompt's own result, so a prompt closed without a button is not taken as OK.
             w_prompt w = new w_prompt(sText, global_string.WARNING, MessageBoxButton.OKCancel);
             w.Owner = this;
             w.ShowDialog();

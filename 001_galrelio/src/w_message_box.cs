@@ -12,10 +12,9 @@ namespace galrelio
     public partial class w_message_box : Window
     {
         /// <summary>
-        /// Static, so it is shared by every instance and keeps the last value set; the title-bar
-        /// close also records Cancel here.
+        /// Cancel until a button sets another result; the title-bar close also records Cancel here.
         /// </summary>
-        public static MessageBoxResult m_nResult;
+        public MessageBoxResult m_nResult = MessageBoxResult.Cancel;
         private String m_sMessage = "";
         private String m_sTitle = "";
         /// <summary>
@@ -138,8 +137,7 @@ namespace galrelio
         }
 
         /// <summary>
-        /// Returns the static result, so a value left by an earlier box can come back if this one
-        /// closed without a button.
+        /// Returns this box's result, Cancel when it closed without a button.
         /// </summary>
         public MessageBoxResult getResult()
         {

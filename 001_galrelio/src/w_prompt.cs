@@ -15,7 +15,7 @@ namespace galrelio
         /// Built once per instance and used only when no icon is passed.
         /// </summary>
         private BitmapImage img_icon_warning = new BitmapImage(new Uri("/PridaTro;component/skin/warning.png", UriKind.Relative));
-        public static MessageBoxResult m_nResult;        
+        public MessageBoxResult m_nResult = MessageBoxResult.Cancel;        
         private String m_sMessage = "";
         private String m_sTitle = "";
         private MessageBoxButton m_nButton;
@@ -51,8 +51,7 @@ namespace galrelio
             m_icon = icon;
         }
         /// <summary>
-        /// Unlike the font line, the button captions at the end read the main window without a null
-        /// check, so they need it to exist.
+        /// Without the main window the font and the button captions keep their defaults.
         /// </summary>
         private void w_prompt_Loaded(object sender, RoutedEventArgs e)
         {
@@ -114,6 +113,10 @@ namespace galrelio
                     break;
             }
 
+            if (global.m_wnd == null)
+            {
+                return;
+            }
             btn_ok.DataContext = global.m_wnd.m_data_mui.m_w_message_box_OK;
             btn_cancel.DataContext = global.m_wnd.m_data_mui.m_w_message_box_Cancel;
             btn_yes.DataContext = global.m_wnd.m_data_mui.m_w_message_box_Yes;
@@ -158,8 +161,7 @@ namespace galrelio
         }
 
         /// <summary>
-        /// Reads the static field shared by all prompts, so the value shown is the last one set by
-        /// any prompt.
+        /// Cancel unless a button of this prompt set another result.
         /// </summary>
         public MessageBoxResult getResult()
         {
