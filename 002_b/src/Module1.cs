@@ -2626,9 +2626,9 @@ namespace b
 							}
 							catch (OutOfMemoryException)
 							{
-								// If the larger block cannot be had, a smaller reallocation is
-								// tried, and end is rebased to the new block.
-								IntPtr grown = Marshal.ReAllocHGlobal((IntPtr)(void*)begin, new IntPtr(*(int*)__pexit_list_size * 4 + 8));
+								// If the larger block cannot be had, a smaller reallocation of
+								// four more entries is tried, and end is rebased to the new block.
+								IntPtr grown = Marshal.ReAllocHGlobal((IntPtr)(void*)begin, new IntPtr(*(int*)__pexit_list_size * 4 + 16));
 								end = (delegate* <void>*)((long)grown.ToPointer() - (long)begin + (long)end);
 								begin = (delegate* <void>*)grown.ToPointer();
 								*(int*)__pexit_list_size = *(int*)__pexit_list_size + 4;

@@ -48,7 +48,8 @@ namespace b.Tests
         }
 
         /// <summary>
-        /// A second close must not close a handle that another file has been given since.
+        /// A second close, or the destroy after a close, must not close a handle that another file
+        /// has been given since.
         /// </summary>
         [Fact]
         public void ClosingTwiceClosesOnce()
@@ -64,6 +65,7 @@ namespace b.Tests
             Module1.CloseLog(&clientLog);
             void* other = Open(Path.Combine(folder, "other.log"));
             Module1.CloseLog(&clientLog);
+            Module1.DestroyLog(&clientLog);
             Assert.Equal(1, Module1.CloseHandle(other));
 
             *(int*)&driveLog = (int)Open(Path.Combine(folder, "drive.log"));
