@@ -13,28 +13,28 @@ namespace b
 	internal partial class Module1
 	{
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static bool mq;
+		internal static bool processExitListInitialized;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static bool mr;
+		internal static bool defaultDomainInitialized;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static bool ms;
+		internal static bool nativeInitialized;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static int mt;
+		internal static int domainCount;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static bool mw;
+		internal static bool nativeStartedHere;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static uint na;
+		internal static uint __exit_list_size_m;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static unsafe void* nb;
+		internal static unsafe void* __onexitbegin_m;
 
 		[System.Runtime.CompilerServices.FixedAddressValueType]
-		internal static unsafe void* nc;
+		internal static unsafe void* __onexitend_m;
 
 		internal static uint __native_dllmain_reason = uint.MaxValue;
 
@@ -65,7 +65,7 @@ namespace b
 		/// std::wstring assign(ptr, count). A source inside this string keeps the part from its
 		/// offset, at most count chars, as assign(*this, offset, count) does.
 		/// </summary>
-		internal unsafe static std.s* nq(std.s* self, char* _Ptr, uint _Count)
+		internal unsafe static std.wstring* AssignStringChars(std.wstring* self, char* _Ptr, uint _Count)
 		{
 			if (Module1.IsInsideString(self, _Ptr))
 			{
@@ -79,7 +79,7 @@ namespace b
 				Module1.SetStringSize(self, _Count);
 				return self;
 			}
-			if (Module1.nu(self, _Count, false))
+			if (Module1.GrowString(self, _Count, false))
 			{
 				Module1.MoveChars(Module1.StringAt(self, 0u), _Ptr, _Count);
 				Module1.SetStringSize(self, _Count);
@@ -93,7 +93,7 @@ namespace b
 		/// _Trim, a size below 8 moves the text back inline. True when _Newsize is above 0.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal unsafe static bool nu(std.s* self, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
+		internal unsafe static bool GrowString(std.wstring* self, uint _Newsize, [MarshalAs(UnmanagedType.U1)] bool _Trim)
 		{
 			const uint maxSize = 2147483646u;
 			if (maxSize < _Newsize)
@@ -155,7 +155,7 @@ namespace b
 		/// std::wstring compare(_Off, _N0, _Ptr, _Count): at most _N0 chars from _Off against
 		/// _Count chars, then the shorter sorts first. An offset past the size is out of range.
 		/// </summary>
-		internal unsafe static int zy(std.s* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
+		internal unsafe static int CompareStringChars(std.wstring* self, uint _Off, uint _N0, char* _Ptr, uint _Count)
 		{
 			uint size = (uint)(*(int*)((IntPtr)self + 16));
 			if (size < _Off)
@@ -202,29 +202,29 @@ namespace b
 		}
 
 		/// <summary>
-		/// vector of std.s: makes room for _Count more, moving the strings to a new block.
+		/// vector of std.wstring: makes room for _Count more, moving the strings to a new block.
 		/// </summary>
-		internal unsafe static void uu(std.cf* self, uint _Count)
+		internal unsafe static void ReserveStrings(std.wstring_vector* self, uint _Count)
 		{
 			uint capacity = Module1.GetGrownCapacity((void*)self, 28u, _Count);
 			if (capacity == 0u)
 			{
 				return;
 			}
-			std.s* block = (std.s*)Module1.@new(capacity * 28u);
+			std.wstring* block = (std.wstring*)Module1.@new(capacity * 28u);
 			if (block == null)
 			{
 				Module1.ThrowOutOfMemory();
 			}
-			std.s* first = (std.s*)*(int*)self;
-			std.s* last = (std.s*)*(int*)((IntPtr)self + 4);
+			std.wstring* first = (std.wstring*)*(int*)self;
+			std.wstring* last = (std.wstring*)*(int*)((IntPtr)self + 4);
 			int size = (int)(((long)last - (long)first) / 28);
 			Module1.MoveStrings(self, first, last, block);
 			if (first != null)
 			{
 				Module1.DestroyStringRange(self, first, last);
 				Module1.OrphanAll((std._Container_base0*)self);
-				Module1.DeallocateStrings((std.cj*)((IntPtr)self + 12), first, 0u);
+				Module1.DeallocateStrings((std.wstring_allocator*)((IntPtr)self + 12), first, 0u);
 			}
 			*(int*)self = (int)block;
 			*(int*)((IntPtr)self + 4) = (int)block + size * 28;
@@ -235,12 +235,12 @@ namespace b
 		/// Moves the strings of [_First, _Last) into the raw slots at _Dest and returns the end of
 		/// the moved range. Each source is left empty.
 		/// </summary>
-		internal unsafe static std.s* wa(std.s* _First, std.s* _Last, std.s* _Dest, std.cj* _Al, int _Valty, std._Nonscalar_ptr_iterator_tag tag)
+		internal unsafe static std.wstring* UninitializedMoveStrings(std.wstring* _First, std.wstring* _Last, std.wstring* _Dest, std.wstring_allocator* _Al, int _Valty, std._Nonscalar_ptr_iterator_tag tag)
 		{
-			for (; _First != _Last; _First = (std.s*)((IntPtr)_First + 28))
+			for (; _First != _Last; _First = (std.wstring*)((IntPtr)_First + 28))
 			{
 				Module1.ConstructString(_Al, _Dest, _First);
-				_Dest = (std.s*)((IntPtr)_Dest + 28);
+				_Dest = (std.wstring*)((IntPtr)_Dest + 28);
 			}
 			return _Dest;
 		}
@@ -248,7 +248,7 @@ namespace b
 		/// <summary>
 		/// vector of DirectoryNode*: makes room for _Count more.
 		/// </summary>
-		internal unsafe static void ut(std.cg* self, uint _Count)
+		internal unsafe static void ReserveDirectoryNodes(std.DirectoryNode_ptr_vector* self, uint _Count)
 		{
 			uint capacity = Module1.GetGrownCapacity((void*)self, 4u, _Count);
 			if (capacity == 0u)
@@ -267,7 +267,7 @@ namespace b
 			if (first != null)
 			{
 				Module1.OrphanAll((std._Container_base0*)self);
-				Module1.DeallocateDirectoryNodes((std.ci*)((IntPtr)self + 12), first, 0u);
+				Module1.DeallocateDirectoryNodes((std.DirectoryNode_ptr_allocator*)((IntPtr)self + 12), first, 0u);
 			}
 			*(int*)self = (int)block;
 			*(int*)((IntPtr)self + 4) = (int)block + size * 4;
@@ -277,7 +277,7 @@ namespace b
 		/// <summary>
 		/// vector of _path_buffer: makes room for _Count more, moving the elements to a new block.
 		/// </summary>
-		internal unsafe static void qh(std.ax* self, uint _Count)
+		internal unsafe static void ReservePathBuffers(std.path_buffer_vector* self, uint _Count)
 		{
 			uint capacity = Module1.GetGrownCapacity((void*)self, 32u, _Count);
 			if (capacity == 0u)
@@ -295,9 +295,9 @@ namespace b
 			Module1.MovePathBuffers(self, first, last, block);
 			if (first != null)
 			{
-				Module1.DestroyPathBufferRange(first, last, (std.bh*)((IntPtr)self + 12), default(std._Nonscalar_ptr_iterator_tag));
+				Module1.DestroyPathBufferRange(first, last, (std.path_buffer_allocator*)((IntPtr)self + 12), default(std._Nonscalar_ptr_iterator_tag));
 				Module1.OrphanAll((std._Container_base0*)self);
-				Module1.DeallocatePathBuffers((std.bh*)((IntPtr)self + 12), first, 0u);
+				Module1.DeallocatePathBuffers((std.path_buffer_allocator*)((IntPtr)self + 12), first, 0u);
 			}
 			*(int*)self = (int)block;
 			*(int*)((IntPtr)self + 4) = (int)block + size * 32;
@@ -307,34 +307,34 @@ namespace b
 		/// <summary>
 		/// Builds a copy of the element at _Src in the raw slot at _Pdest (addresses as ints).
 		/// </summary>
-		internal unsafe static void rh(std.bh* _Alval, int _Pdest, int _Src)
+		internal unsafe static void ConstructPathBufferFromElement(std.path_buffer_allocator* _Alval, int _Pdest, int _Src)
 		{
-			Module1.rp(_Alval, (_path_buffer*)_Pdest, (_path_buffer*)_Src);
+			Module1.CopyConstructPathBuffer(_Alval, (_path_buffer*)_Pdest, (_path_buffer*)_Src);
 		}
 
 		/// <summary>
 		/// Builds a copy of _Val in the raw slot at _Pdest (an address as an int).
 		/// </summary>
-		internal unsafe static void rj(int _Pdest, _path_buffer* _Val)
+		internal unsafe static void ConstructPathBufferFromValue(int _Pdest, _path_buffer* _Val)
 		{
-			Module1.rp(null, (_path_buffer*)_Pdest, _Val);
+			Module1.CopyConstructPathBuffer(null, (_path_buffer*)_Pdest, _Val);
 		}
 
 		/// <summary>
 		/// Copy-constructs a _path_buffer: the isFile flag and a copy of the path, so _Src keeps
 		/// its text.
 		/// </summary>
-		internal unsafe static void rp(std.bh* _Alval, _path_buffer* _Pdest, _path_buffer* _Src)
+		internal unsafe static void CopyConstructPathBuffer(std.path_buffer_allocator* _Alval, _path_buffer* _Pdest, _path_buffer* _Src)
 		{
 			if (_Pdest != null)
 			{
 				*(int*)_Pdest = *(int*)_Src;
-				std.s* path = (std.s*)((IntPtr)_Pdest + 4);
-				std.s* source = (std.s*)((IntPtr)_Src + 4);
+				std.wstring* path = (std.wstring*)((IntPtr)_Pdest + 4);
+				std.wstring* source = (std.wstring*)((IntPtr)_Src + 4);
 				*(int*)((IntPtr)path + 20) = 7;
 				*(int*)((IntPtr)path + 16) = 0;
 				*(short*)path = 0;
-				Module1.nq(path, Module1.StringAt(source, 0u), (uint)(*(int*)((IntPtr)source + 16)));
+				Module1.AssignStringChars(path, Module1.StringAt(source, 0u), (uint)(*(int*)((IntPtr)source + 16)));
 			}
 		}
 
@@ -342,16 +342,16 @@ namespace b
 		/// Moves the elements of [_First, _Last) into the raw slots at _Dest and returns the end of
 		/// the moved range. Each source path is left empty.
 		/// </summary>
-		internal unsafe static _path_buffer* rm(_path_buffer* _First, _path_buffer* _Last, _path_buffer* _Dest, std.bh* _Al, int _Valty, std._Nonscalar_ptr_iterator_tag tag)
+		internal unsafe static _path_buffer* UninitializedMovePathBuffers(_path_buffer* _First, _path_buffer* _Last, _path_buffer* _Dest, std.path_buffer_allocator* _Al, int _Valty, std._Nonscalar_ptr_iterator_tag tag)
 		{
 			for (; _First != _Last; _First = (_path_buffer*)((IntPtr)_First + 32))
 			{
 				*(int*)_Dest = *(int*)_First;
-				std.s* path = (std.s*)((IntPtr)_Dest + 4);
+				std.wstring* path = (std.wstring*)((IntPtr)_Dest + 4);
 				*(int*)((IntPtr)path + 20) = 7;
 				*(int*)((IntPtr)path + 16) = 0;
 				*(short*)path = 0;
-				Module1.AssignString(path, (std.s*)((IntPtr)_First + 4));
+				Module1.AssignString(path, (std.wstring*)((IntPtr)_First + 4));
 				_Dest = (_path_buffer*)((IntPtr)_Dest + 32);
 			}
 			return _Dest;
@@ -360,7 +360,7 @@ namespace b
 		/// <summary>
 		/// Builds an empty DirectoryNode, with no children, in the 36 bytes at self.
 		/// </summary>
-		internal unsafe static DirectoryNode* tp(DirectoryNode* self)
+		internal unsafe static DirectoryNode* ConstructDirectoryNode(DirectoryNode* self)
 		{
 			for (int offset = 0; offset < 36; offset += 4)
 			{
@@ -372,12 +372,12 @@ namespace b
 		/// <summary>
 		/// CSimpleString SetLength: a length outside [0, allocated length] is an invalid argument.
 		/// </summary>
-		internal unsafe static void ps(ATL.v* self, int nLength)
+		internal unsafe static void SetLength(ATL.CSimpleStringT* self, int nLength)
 		{
 			ATL.CStringData* data = (ATL.CStringData*)(*(int*)self - 16);
 			if (nLength < 0 || nLength > *(int*)((IntPtr)data + 8))
 			{
-				Module1.rt(-2147024809);
+				Module1.AtlThrow(-2147024809);
 			}
 			*(int*)((IntPtr)data + 4) = nLength;
 			*(short*)(*(int*)self + nLength * 2) = 0;
@@ -387,7 +387,7 @@ namespace b
 		/// CSimpleString Fork: copies a shared buffer into a private one of nLength chars and
 		/// drops this string's reference to the old one, which is freed with its last reference.
 		/// </summary>
-		internal unsafe static void qv(ATL.v* self, int nLength)
+		internal unsafe static void Fork(ATL.CSimpleStringT* self, int nLength)
 		{
 			ATL.CStringData* oldData = (ATL.CStringData*)(*(int*)self - 16);
 			int oldLength = *(int*)((IntPtr)oldData + 4);
@@ -413,7 +413,7 @@ namespace b
 		/// <summary>
 		/// CSimpleString Reallocate: grows an unshared buffer to nLength chars, keeping the text.
 		/// </summary>
-		internal unsafe static void qw(ATL.v* self, int nLength)
+		internal unsafe static void Reallocate(ATL.CSimpleStringT* self, int nLength)
 		{
 			ATL.CStringData* oldData = (ATL.CStringData*)(*(int*)self - 16);
 			if (*(int*)((IntPtr)oldData + 8) >= nLength || nLength <= 0)
@@ -430,9 +430,9 @@ namespace b
 		}
 
 		/// <summary>
-		/// AtlThrow: throws the exception for hr and never returns.
+		/// Throws the exception for hr and never returns.
 		/// </summary>
-		internal static void rt(int hr)
+		internal static void AtlThrow(int hr)
 		{
 			Marshal.ThrowExceptionForHR(hr);
 			throw new COMException(null, hr);
@@ -456,7 +456,7 @@ namespace b
 		/// fits the inline buffer at +8; more take a malloc block. pszSrc may be this string's own
 		/// text, so the old buffer is freed only after the copy.
 		/// </summary>
-		internal unsafe static void yh(CStdString* self, char* pszSrc, int nLength)
+		internal unsafe static void AssignStdStringChars(CStdString* self, char* pszSrc, int nLength)
 		{
 			if (nLength == -1)
 			{
@@ -485,7 +485,7 @@ namespace b
 		/// <summary>
 		/// CStdString append of pszSrc up to its terminator, which may be this string's own text.
 		/// </summary>
-		internal unsafe static void yg(CStdString* self, char* pszSrc)
+		internal unsafe static void AppendStdStringChars(CStdString* self, char* pszSrc)
 		{
 			char* inlineBuffer = (char*)((IntPtr)self + 8);
 			char* old = (char*)*(int*)((IntPtr)self + 4);
@@ -518,7 +518,7 @@ namespace b
 		/// CStdString compare, as wcscmp: below 0, 0 or above 0 as the text sorts before, equal
 		/// to or after str, by unsigned code unit.
 		/// </summary>
-		internal unsafe static int yx(CStdString* self, char* str)
+		internal unsafe static int CompareStdString(CStdString* self, char* str)
 		{
 			ushort* left = (ushort*)*(int*)((IntPtr)self + 4);
 			ushort* right = (ushort*)str;
@@ -538,7 +538,7 @@ namespace b
 		/// The module has a per-process part: the process exit list.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal static bool aam()
+		internal static bool HasPerProcessPart()
 		{
 			return true;
 		}
@@ -547,42 +547,42 @@ namespace b
 		/// The module has a native part, whose C runtime is shut down with _cexit.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal static bool aan()
+		internal static bool HasNativePart()
 		{
 			return true;
 		}
 
 		/// <summary>
-		/// The default domain's start: the process exit list (mq marks it done) and the native
-		/// start-up state (ms; mw when this start moved it to initialized, so that the unload
-		/// runs _cexit).
+		/// The default domain's start: the process exit list (processExitListInitialized marks it
+		/// done) and the native start-up state (nativeInitialized; nativeStartedHere when this start
+		/// moved it to initialized, so that the unload runs _cexit).
 		/// </summary>
 		[SecurityCritical]
-		internal static void aaq()
+		internal static void InitializeProcessAndNative()
 		{
-			if (Module1.aam() && !Module1.mq)
+			if (Module1.HasPerProcessPart() && !Module1.processExitListInitialized)
 			{
 				Module1._initatexit_m();
-				Module1.mq = true;
+				Module1.processExitListInitialized = true;
 			}
-			if (Module1.aan() && !Module1.ms)
+			if (Module1.HasNativePart() && !Module1.nativeInitialized)
 			{
 				if (Module1.__native_startup_state == __enative_startup_state.__uninitialized)
 				{
 					Module1.__native_startup_state = __enative_startup_state.__initializing;
 					Module1.__native_startup_state = __enative_startup_state.__initialized;
-					Module1.mw = true;
+					Module1.nativeStartedHere = true;
 				}
-				Module1.ms = true;
+				Module1.nativeInitialized = true;
 			}
-			Module1.mr = true;
+			Module1.defaultDomainInitialized = true;
 		}
 
 		/// <summary>
 		/// Runs the start's stages in order; each one's state goes from Started to Finished.
 		/// </summary>
 		[SecurityCritical]
-		internal unsafe static void abe(LanguageSupport* self)
+		internal unsafe static void RunInitializationStages(LanguageSupport* self)
 		{
 			Module1.isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
 			Module1.firstInitState = Progress.State.Started;
@@ -592,7 +592,7 @@ namespace b
 			}
 			Module1.firstInitState = Progress.State.Finished;
 
-			Module1.SetStringTarget((cp*)self, "The C++ module failed to load during appdomain initialization.\n");
+			Module1.SetStringTarget((gcroot_String*)self, "The C++ module failed to load during appdomain initialization.\n");
 			Module1.secondInitState = Progress.State.Started;
 			Module1._initatexit_app_domain();
 			Module1.secondInitState = Progress.State.Finished;
@@ -610,7 +610,7 @@ namespace b
 		/// The last domain's teardown: the default domain's process list and C runtime.
 		/// </summary>
 		[SecurityCritical]
-		internal unsafe static void abh()
+		internal unsafe static void UninitializeLastDomain()
 		{
 			if (Module1.isDefaultDomain)
 			{
@@ -622,7 +622,7 @@ namespace b
 		/// The exit function that RegisterExitHandler puts on the process list. The module holds
 		/// no process-wide object of its own to destroy, so it has nothing to do.
 		/// </summary>
-		internal static void aad()
+		internal static void ExitHandler()
 		{
 		}
 
@@ -630,7 +630,7 @@ namespace b
 		/// Sets the lock object, making its handle on first use.
 		/// </summary>
 		[SecurityCritical]
-		internal unsafe static void abr(object value)
+		internal unsafe static void StoreLockObject(object value)
 		{
 			ValueType boxed = Module1.GetLockHandle();
 			if (boxed == null)
@@ -649,7 +649,7 @@ namespace b
 		/// The lock object, or null when there is none.
 		/// </summary>
 		[SecuritySafeCritical]
-		internal static object abs()
+		internal static object GetLockObject()
 		{
 			ValueType boxed = Module1.GetLockHandle();
 			if (boxed == null)
@@ -663,7 +663,7 @@ namespace b
 		/// Drops the lock object and frees its handle.
 		/// </summary>
 		[SecurityCritical]
-		internal unsafe static void abt()
+		internal unsafe static void FreeLockObject()
 		{
 			ValueType boxed = Module1.GetLockHandle();
 			if (boxed != null)
@@ -674,16 +674,17 @@ namespace b
 		}
 
 		/// <summary>
-		/// Adds func to the process exit list (na entries, begin nb, end nc); 0 on success.
+		/// Adds func to the process exit list (__exit_list_size_m entries, begin __onexitbegin_m,
+		/// end __onexitend_m); 0 on success.
 		/// </summary>
 		[SecurityCritical]
 		internal unsafe static int _atexit_m(delegate* <void> func)
 		{
-			fixed (uint* size = &Module1.na)
+			fixed (uint* size = &Module1.__exit_list_size_m)
 			{
-				fixed (void** end = &Module1.nc)
+				fixed (void** end = &Module1.__onexitend_m)
 				{
-					fixed (void** begin = &Module1.nb)
+					fixed (void** begin = &Module1.__onexitbegin_m)
 					{
 						return Module1._atexit_helper(func, size, end, begin);
 					}
@@ -715,11 +716,11 @@ namespace b
 		[SecurityCritical]
 		internal unsafe static void _exit_callback()
 		{
-			fixed (uint* size = &Module1.na)
+			fixed (uint* size = &Module1.__exit_list_size_m)
 			{
-				fixed (void** begin = &Module1.nb)
+				fixed (void** begin = &Module1.__onexitbegin_m)
 				{
-					fixed (void** end = &Module1.nc)
+					fixed (void** end = &Module1.__onexitend_m)
 					{
 						Module1.RunExitList(size, begin, end);
 					}

@@ -214,7 +214,7 @@ namespace b
 		[MethodImpl(MethodImplOptions.Unmanaged)]
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport("AF.dll", EntryPoint = "AF_GetFileList", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-		internal extern unsafe static int AF_GetFileList(long p0, [MarshalAs(UnmanagedType.U1)] bool p1, std.ba* p2);
+		internal extern unsafe static int AF_GetFileList(long p0, [MarshalAs(UnmanagedType.U1)] bool p1, std.AF_FileInfo_vector* p2);
 
 		[DllImport("AF.dll", EntryPoint = "AF_DeleteFile", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
@@ -448,11 +448,11 @@ namespace b
 		}
 
 		/// <summary>
-		/// std.s layout as used throughout: text or heap pointer at 0, size in chars at 16,
+		/// std.wstring layout as used throughout: text or heap pointer at 0, size in chars at 16,
 		/// capacity at 20, 28 bytes in all. Capacity 8 or more means offset 0 holds a heap pointer;
 		/// otherwise the up to 7 chars plus terminator are stored inline.
 		/// </summary>
-		internal unsafe static void TidyString(std.s* self)
+		internal unsafe static void TidyString(std.wstring* self)
 		{
 			// Only a heap buffer is freed. Resetting to capacity 7, size 0 and an empty first char
 			// returns the string to the inline empty state, so calling this twice is harmless.
@@ -469,7 +469,7 @@ namespace b
 		/// Sets the length and writes the terminator at the new end. The caller must already have
 		/// capacity for _Newsize + 1 chars.
 		/// </summary>
-		internal unsafe static void SetStringSize(std.s* self, uint _Newsize)
+		internal unsafe static void SetStringSize(std.wstring* self, uint _Newsize)
 		{
 			*(int*)((IntPtr)self + 16) = (int)_Newsize;
 			char* buffer;
@@ -515,7 +515,7 @@ namespace b
 				while (*(short*)end != 0);
 			}
 			uint length = (uint)((long)end - (long)name >> 1);
-			Module1.nq((std.s*)((IntPtr)pBuffer + 4), name, length);
+			Module1.AssignStringChars((std.wstring*)((IntPtr)pBuffer + 4), name, length);
 			int isFile;
 			if (*(byte*)((IntPtr)afi + 4312) == 0)
 			{
@@ -584,7 +584,7 @@ namespace b
 
 		internal unsafe static void DestroyPathBuffer(_path_buffer* self)
 		{
-			std.s* path = (std.s*)((IntPtr)self + 4);
+			std.wstring* path = (std.wstring*)((IntPtr)self + 4);
 			if (8 <= *(int*)((IntPtr)path + 20))
 			{
 				Module1.delete((void*)*(int*)path);
@@ -611,7 +611,7 @@ namespace b
 		/// "a//b//" with '/' becomes "a//b". Empty text and text without a trailing run are left
 		/// unchanged.
 		/// </summary>
-		internal unsafe static ATL.u* TrimRightChar(ATL.u* self, [MarshalAs(UnmanagedType.U2)] char chTarget)
+		internal unsafe static ATL.CStringT* TrimRightChar(ATL.CStringT* self, [MarshalAs(UnmanagedType.U2)] char chTarget)
 		{
 			int start = *(int*)self;
 			char* cursor = (char*)start;
@@ -641,13 +641,13 @@ namespace b
 				if (trailStart != null)
 				{
 					// The new length is the char offset where the trailing run starts.
-					Module1.ps((ATL.v*)self, (int)((long)trailStart - start >> 1));
+					Module1.SetLength((ATL.CSimpleStringT*)self, (int)((long)trailStart - start >> 1));
 				}
 			}
 			return self;
 		}
 
-		internal unsafe static char* GetStringPointer(ATL.v* self)
+		internal unsafe static char* GetStringPointer(ATL.CSimpleStringT* self)
 		{
 			return (char*)*(int*)self;
 		}
@@ -655,7 +655,7 @@ namespace b
 		/// <summary>
 		/// Elements own no memory, so only the block is freed.
 		/// </summary>
-		internal unsafe static void TidyFileInfoVector(std.ba* self)
+		internal unsafe static void TidyFileInfoVector(std.AF_FileInfo_vector* self)
 		{
 			if (*(int*)self != 0)
 			{
@@ -668,11 +668,11 @@ namespace b
 		}
 
 		/// <summary>
-		/// _Val may point into this vector's own storage. The element's index is taken before qh
-		/// can reallocate, and the source address is then rebuilt from the new base, so pushing an
-		/// element of the same vector copies valid data.
+		/// _Val may point into this vector's own storage. The element's index is taken before
+		/// ReservePathBuffers can reallocate, and the source address is then rebuilt from the new
+		/// base, so pushing an element of the same vector copies valid data.
 		/// </summary>
-		internal unsafe static void PushPathBuffer(std.ax* self, _path_buffer* _Val)
+		internal unsafe static void PushPathBuffer(std.path_buffer_vector* self, _path_buffer* _Val)
 		{
 			uint last = (uint)(*(int*)((IntPtr)self + 4));
 			// True only when _Val lies in [first, last), that is, inside the used part of the
@@ -685,18 +685,18 @@ namespace b
 				// least one element before the new slot at last is built.
 				if ((int)last == *(int*)((IntPtr)self + 8))
 				{
-					Module1.qh(self, 1u);
+					Module1.ReservePathBuffers(self, 1u);
 				}
-				Module1.rh((std.bh*)((IntPtr)self + 12), *(int*)((IntPtr)self + 4), (int)(index * 32u) + *(int*)self);
+				Module1.ConstructPathBufferFromElement((std.path_buffer_allocator*)((IntPtr)self + 12), *(int*)((IntPtr)self + 4), (int)(index * 32u) + *(int*)self);
 				*(int*)((IntPtr)self + 4) = *(int*)((IntPtr)self + 4) + 32;
 			}
 			else
 			{
 				if ((int)last == *(int*)((IntPtr)self + 8))
 				{
-					Module1.qh(self, 1u);
+					Module1.ReservePathBuffers(self, 1u);
 				}
-				Module1.rj(*(int*)((IntPtr)self + 4), _Val);
+				Module1.ConstructPathBufferFromValue(*(int*)((IntPtr)self + 4), _Val);
 				*(int*)((IntPtr)self + 4) = *(int*)((IntPtr)self + 4) + 32;
 			}
 		}
@@ -705,11 +705,11 @@ namespace b
 		/// A negative length is rejected with an invalid-argument HRESULT. The buffer is grown or
 		/// unshared only when needed; afterwards the caller may write nMinBufferLength chars.
 		/// </summary>
-		internal unsafe static char* GetBuffer(ATL.v* self, int nMinBufferLength)
+		internal unsafe static char* GetBuffer(ATL.CSimpleStringT* self, int nMinBufferLength)
 		{
 			if (nMinBufferLength < 0)
 			{
-				Module1.rt(-2147024809);
+				Module1.AtlThrow(-2147024809);
 			}
 			ATL.CStringData* data = (ATL.CStringData*)(*(int*)self - 16);
 			// The OR is negative when the reference count at +12 is above 1 (the buffer is shared)
@@ -725,12 +725,12 @@ namespace b
 		/// <summary>
 		/// The head node pointer is at +4, and the head's parent slot at +4 holds the root.
 		/// </summary>
-		internal unsafe static std.bd._Node** GetTreeRoot(std.ay* self)
+		internal unsafe static std.map_tree_nod._Node** GetTreeRoot(std.map_tree* self)
 		{
-			return (std.bd._Node**)(*(int*)((IntPtr)self + 4) + 4);
+			return (std.map_tree_nod._Node**)(*(int*)((IntPtr)self + 4) + 4);
 		}
 
-		internal unsafe static void FreeTreeHead(std.be* self)
+		internal unsafe static void FreeTreeHead(std.map_tree_val* self)
 		{
 			Module1.delete((void*)*(int*)((IntPtr)self + 4));
 		}
@@ -739,39 +739,39 @@ namespace b
 		/// Map nodes hold left, parent and right pointers at 0, 4 and 8, a color byte at 4432 and
 		/// the sentinel flag at 4433.
 		/// </summary>
-		internal unsafe static sbyte* NodeColor(std.bd._Node* _Pnode)
+		internal unsafe static sbyte* NodeColor(std.map_tree_nod._Node* _Pnode)
 		{
 			return (sbyte*)((IntPtr)_Pnode + 4432);
 		}
 
-		internal unsafe static sbyte* NodeIsNil(std.bd._Node* _Pnode)
+		internal unsafe static sbyte* NodeIsNil(std.map_tree_nod._Node* _Pnode)
 		{
 			return (sbyte*)((IntPtr)_Pnode + 4433);
 		}
 
-		internal unsafe static std.bd._Node** NodeLeft(std.bd._Node* _Pnode)
+		internal unsafe static std.map_tree_nod._Node** NodeLeft(std.map_tree_nod._Node* _Pnode)
 		{
-			return (std.bd._Node**)(_Pnode);
+			return (std.map_tree_nod._Node**)(_Pnode);
 		}
 
-		internal unsafe static std.bd._Node** NodeParent(std.bd._Node* _Pnode)
+		internal unsafe static std.map_tree_nod._Node** NodeParent(std.map_tree_nod._Node* _Pnode)
 		{
-			return (std.bd._Node**)((IntPtr)_Pnode + 4);
+			return (std.map_tree_nod._Node**)((IntPtr)_Pnode + 4);
 		}
 
-		internal unsafe static std.bd._Node** NodeRight(std.bd._Node* _Pnode)
+		internal unsafe static std.map_tree_nod._Node** NodeRight(std.map_tree_nod._Node* _Pnode)
 		{
-			return (std.bd._Node**)((IntPtr)_Pnode + 8);
+			return (std.map_tree_nod._Node**)((IntPtr)_Pnode + 8);
 		}
 
-		internal unsafe static void DeallocateNode(std.bf* self, std.bd._Node* _Ptr, uint count)
+		internal unsafe static void DeallocateNode(std.map_node_allocator* self, std.map_tree_nod._Node* _Ptr, uint count)
 		{
 			Module1.delete((void*)_Ptr);
 		}
 
 		internal static void ThrowOutOfMemory()
 		{
-			Module1.rt(-2147024882);
+			Module1.AtlThrow(-2147024882);
 		}
 
 		/// <summary>
@@ -779,7 +779,7 @@ namespace b
 		/// +8, reference count at +12. The request is never below the current length, so existing
 		/// text is kept.
 		/// </summary>
-		internal unsafe static void PrepareWrite(ATL.v* self, int nLength)
+		internal unsafe static void PrepareWrite(ATL.CSimpleStringT* self, int nLength)
 		{
 			ATL.CStringData* data = (ATL.CStringData*)(*(int*)self - 16);
 			int dataLength = *(int*)((IntPtr)data + 4);
@@ -787,11 +787,11 @@ namespace b
 			{
 				nLength = dataLength;
 			}
-			// A shared buffer is always copied out (qv) before writing, even when it is large
+			// A shared buffer is always copied out (Fork) before writing, even when it is large
 			// enough, so other holders keep their text.
 			if (*(int*)((IntPtr)data + 12) > 1)
 			{
-				Module1.qv(self, nLength);
+				Module1.Fork(self, nLength);
 			}
 			else
 			{
@@ -814,7 +814,7 @@ namespace b
 					{
 						newLength = nLength;
 					}
-					Module1.qw(self, newLength);
+					Module1.Reallocate(self, newLength);
 				}
 			}
 		}
@@ -824,7 +824,7 @@ namespace b
 		/// pointer into unused capacity gives false.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal unsafe static bool IsInsideString(std.s* self, char* _Ptr)
+		internal unsafe static bool IsInsideString(std.wstring* self, char* _Ptr)
 		{
 			if (_Ptr != null)
 			{
@@ -858,7 +858,7 @@ namespace b
 			return false;
 		}
 
-		internal unsafe static void DeallocatePathBuffers(std.bh* self, _path_buffer* _Ptr, uint count)
+		internal unsafe static void DeallocatePathBuffers(std.path_buffer_allocator* self, _path_buffer* _Ptr, uint count)
 		{
 			Module1.delete((void*)_Ptr);
 		}
@@ -868,15 +868,15 @@ namespace b
 		/// so recursion depth follows right links only. The byte at 4433 marks the sentinel, and
 		/// erasing stops there.
 		/// </summary>
-		internal unsafe static void EraseTree(std.ay* self, std.bd._Node* _Rootnode)
+		internal unsafe static void EraseTree(std.map_tree* self, std.map_tree_nod._Node* _Rootnode)
 		{
-			std.bd._Node* node = _Rootnode;
+			std.map_tree_nod._Node* node = _Rootnode;
 			if (*(sbyte*)((IntPtr)_Rootnode + 4433) == 0)
 			{
 				do
 				{
-					Module1.EraseTree(self, (std.bd._Node*)*(int*)((IntPtr)node + 8));
-					node = (std.bd._Node*)*(int*)node;
+					Module1.EraseTree(self, (std.map_tree_nod._Node*)*(int*)((IntPtr)node + 8));
+					node = (std.map_tree_nod._Node*)*(int*)node;
 					Module1.delete((void*)_Rootnode);
 					_Rootnode = node;
 				}
@@ -891,22 +891,22 @@ namespace b
 			*_Right = saved;
 		}
 
-		internal unsafe static _path_buffer* MovePathBuffers(std.ax* self, _path_buffer* _First, _path_buffer* _Last, _path_buffer* _Ptr)
+		internal unsafe static _path_buffer* MovePathBuffers(std.path_buffer_vector* self, _path_buffer* _First, _path_buffer* _Last, _path_buffer* _Ptr)
 		{
 			std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-			return Module1.rm(_First, _Last, _Ptr, (std.bh*)((IntPtr)self + 12), 0, tag);
+			return Module1.UninitializedMovePathBuffers(_First, _Last, _Ptr, (std.path_buffer_allocator*)((IntPtr)self + 12), 0, tag);
 		}
 
 		/// <summary>
 		/// Each element is 32 bytes with its string at +4. Only the string owns memory.
 		/// </summary>
-		internal unsafe static void DestroyPathBufferRange(_path_buffer* _First, _path_buffer* _Last, std.bh* _Al, std._Nonscalar_ptr_iterator_tag tag)
+		internal unsafe static void DestroyPathBufferRange(_path_buffer* _First, _path_buffer* _Last, std.path_buffer_allocator* _Al, std._Nonscalar_ptr_iterator_tag tag)
 		{
 			if (_First != _Last)
 			{
 				do
 				{
-					std.s* path = (std.s*)((IntPtr)_First + 4);
+					std.wstring* path = (std.wstring*)((IntPtr)_First + 4);
 					if (8 <= *(int*)((IntPtr)path + 20))
 					{
 						Module1.delete((void*)*(int*)path);
@@ -920,9 +920,9 @@ namespace b
 			}
 		}
 
-		internal unsafe static void DestroyPathBufferAt(std.bh* _Alval, _path_buffer* _Pdest)
+		internal unsafe static void DestroyPathBufferAt(std.path_buffer_allocator* _Alval, _path_buffer* _Pdest)
 		{
-			std.s* path = (std.s*)((IntPtr)_Pdest + 4);
+			std.wstring* path = (std.wstring*)((IntPtr)_Pdest + 4);
 			if (8 <= *(int*)((IntPtr)path + 20))
 			{
 				Module1.delete((void*)*(int*)path);
@@ -932,9 +932,9 @@ namespace b
 			*(short*)path = 0;
 		}
 
-		internal unsafe static void ConstructPathBuffer(std.bh* _Alval, _path_buffer* _Pdest, _path_buffer* _Src)
+		internal unsafe static void ConstructPathBuffer(std.path_buffer_allocator* _Alval, _path_buffer* _Pdest, _path_buffer* _Src)
 		{
-			Module1.rp(_Alval, _Pdest, _Src);
+			Module1.CopyConstructPathBuffer(_Alval, _Pdest, _Src);
 		}
 
 		internal unsafe static void delete(void* pointer, void* place)
@@ -943,7 +943,7 @@ namespace b
 
 		/// <summary>
 		/// nSrcLength -1 means "up to and including the terminator". Example: "abc" copies 4 chars.
-		/// wmemcpy_s errno results are mapped to HRESULTs through rt.
+		/// wmemcpy_s errno results are mapped to HRESULTs through AtlThrow.
 		/// </summary>
 		internal unsafe static void CopyCharsChecked(char* pszDest, int nDestLength, char* pszSrc, int nSrcLength)
 		{
@@ -969,17 +969,17 @@ namespace b
 			// 12 (ENOMEM) maps to out-of-memory, 22 and 34 (EINVAL, ERANGE) to invalid-argument,
 			// and anything else to the generic failure HRESULT.
 			case 12:
-				Module1.rt(-2147024882);
-				Module1.rt(-2147024809);
-				Module1.rt(-2147467259);
+				Module1.AtlThrow(-2147024882);
+				Module1.AtlThrow(-2147024809);
+				Module1.AtlThrow(-2147467259);
 				return;
 			case 22:
 			case 34:
-				Module1.rt(-2147024809);
-				Module1.rt(-2147467259);
+				Module1.AtlThrow(-2147024809);
+				Module1.AtlThrow(-2147467259);
 				return;
 			default:
-				Module1.rt(-2147467259);
+				Module1.AtlThrow(-2147467259);
 				return;
 			}
 		}
@@ -1079,7 +1079,7 @@ namespace b
 			return Module1.AF_GetFilePointer(pFileID);
 		}
 
-		internal unsafe static void ListPaths(COnlineClient* self, std.ce* pathlist)
+		internal unsafe static void ListPaths(COnlineClient* self, std.path_list* pathlist)
 		{
 		}
 
@@ -1178,7 +1178,7 @@ namespace b
 			{
 				if (node != null)
 				{
-					root = Module1.tp(node);
+					root = Module1.ConstructDirectoryNode(node);
 				}
 				else
 				{
@@ -1199,7 +1199,7 @@ namespace b
 			return self;
 		}
 
-		internal unsafe static char* StringAt(std.s* self, uint _Off)
+		internal unsafe static char* StringAt(std.wstring* self, uint _Off)
 		{
 			char* buffer;
 			if (8 <= *(int*)((IntPtr)self + 20))
@@ -1213,7 +1213,7 @@ namespace b
 			return (char*)((long)((uint)(2 * _Off)) + (long)buffer);
 		}
 
-		internal unsafe static void TidyDirectoryVector(std.cg* self)
+		internal unsafe static void TidyDirectoryVector(std.DirectoryNode_ptr_vector* self)
 		{
 			if (*(int*)self != 0)
 			{
@@ -1227,9 +1227,9 @@ namespace b
 
 		/// <summary>
 		/// Same aliasing rule as PushPathBuffer, for an array of 4-byte pointers: the index is kept
-		/// across the grow in ut and the source is re-read from the new base.
+		/// across the grow in ReserveDirectoryNodes and the source is re-read from the new base.
 		/// </summary>
-		internal unsafe static void PushDirectoryNode(std.cg* self, DirectoryNode** _Val)
+		internal unsafe static void PushDirectoryNode(std.DirectoryNode_ptr_vector* self, DirectoryNode** _Val)
 		{
 			uint last = (uint)(*(int*)((IntPtr)self + 4));
 			bool inside = !((uint)_Val >= last) && !((uint)(*(int*)self) > (uint)_Val);
@@ -1238,7 +1238,7 @@ namespace b
 				int index = (int)_Val - *(int*)self >> 2;
 				if ((int)last == *(int*)((IntPtr)self + 8))
 				{
-					Module1.ut(self, 1u);
+					Module1.ReserveDirectoryNodes(self, 1u);
 				}
 				DirectoryNode** source = (DirectoryNode**)(index * 4 + *(int*)self);
 				DirectoryNode** slot = (DirectoryNode**)*(int*)((IntPtr)self + 4);
@@ -1264,7 +1264,7 @@ namespace b
 			{
 				if ((int)last == *(int*)((IntPtr)self + 8))
 				{
-					Module1.ut(self, 1u);
+					Module1.ReserveDirectoryNodes(self, 1u);
 				}
 				void* slot = (void*)*(int*)((IntPtr)self + 4);
 				bool constructed = false;
@@ -1291,7 +1291,7 @@ namespace b
 		/// Same aliasing rule for 28-byte strings. Each new slot is set to the empty inline state
 		/// before AssignString moves the text in.
 		/// </summary>
-		internal unsafe static void PushString(std.cf* self, std.s* _Val)
+		internal unsafe static void PushString(std.wstring_vector* self, std.wstring* _Val)
 		{
 			uint last = (uint)(*(int*)((IntPtr)self + 4));
 			bool inside = !((uint)_Val >= last) && !((uint)(*(int*)self) > (uint)_Val);
@@ -1300,12 +1300,12 @@ namespace b
 				int index = ((int)_Val - *(int*)self) / 28;
 				if ((int)last == *(int*)((IntPtr)self + 8))
 				{
-					Module1.uu(self, 1u);
+					Module1.ReserveStrings(self, 1u);
 				}
-				// The source is recomputed after uu because growing may have moved the element
-				// _Val pointed at.
-				std.s* source = (std.s*)(index * 28 + *(int*)self);
-				std.s* slot = (std.s*)*(int*)((IntPtr)self + 4);
+				// The source is recomputed after ReserveStrings because growing may have moved the
+				// element _Val pointed at.
+				std.wstring* source = (std.wstring*)(index * 28 + *(int*)self);
+				std.wstring* slot = (std.wstring*)*(int*)((IntPtr)self + 4);
 				bool constructed = false;
 				try
 				{
@@ -1331,9 +1331,9 @@ namespace b
 			{
 				if ((int)last == *(int*)((IntPtr)self + 8))
 				{
-					Module1.uu(self, 1u);
+					Module1.ReserveStrings(self, 1u);
 				}
-				std.s* slot = (std.s*)*(int*)((IntPtr)self + 4);
+				std.wstring* slot = (std.wstring*)*(int*)((IntPtr)self + 4);
 				bool constructed = false;
 				try
 				{
@@ -1357,7 +1357,7 @@ namespace b
 			}
 		}
 
-		internal unsafe static void DestroyStringVector(std.cf* self)
+		internal unsafe static void DestroyStringVector(std.wstring_vector* self)
 		{
 			Module1.TidyStringVector(self);
 		}
@@ -1367,7 +1367,7 @@ namespace b
 		/// uint.MaxValue when there is none. An empty pattern matches at _Off when _Off does not
 		/// exceed the size.
 		/// </summary>
-		internal unsafe static uint FindInString(std.s* self, char* _Ptr, uint _Off, uint _Count)
+		internal unsafe static uint FindInString(std.wstring* self, char* _Ptr, uint _Off, uint _Count)
 		{
 			if (_Count == 0 && _Off <= (uint)(*(int*)((IntPtr)self + 16)))
 			{
@@ -1439,15 +1439,15 @@ namespace b
 		/// <summary>
 		/// Same erase for the set tree, whose sentinel flag is at byte 17 of its nodes.
 		/// </summary>
-		internal unsafe static void EraseSetTree(std.bs* self, std.bw._Node* _Rootnode)
+		internal unsafe static void EraseSetTree(std.set_tree* self, std.set_tree_nod._Node* _Rootnode)
 		{
-			std.bw._Node* node = _Rootnode;
+			std.set_tree_nod._Node* node = _Rootnode;
 			if (*(sbyte*)((IntPtr)_Rootnode + 17) == 0)
 			{
 				do
 				{
-					Module1.EraseSetTree(self, (std.bw._Node*)*(int*)((IntPtr)node + 8));
-					node = (std.bw._Node*)*(int*)node;
+					Module1.EraseSetTree(self, (std.set_tree_nod._Node*)*(int*)((IntPtr)node + 8));
+					node = (std.set_tree_nod._Node*)*(int*)node;
 					Module1.delete((void*)_Rootnode);
 					_Rootnode = node;
 				}
@@ -1455,12 +1455,12 @@ namespace b
 			}
 		}
 
-		internal unsafe static std.bw._Node** GetSetRoot(std.bs* self)
+		internal unsafe static std.set_tree_nod._Node** GetSetRoot(std.set_tree* self)
 		{
-			return (std.bw._Node**)(*(int*)((IntPtr)self + 4) + 4);
+			return (std.set_tree_nod._Node**)(*(int*)((IntPtr)self + 4) + 4);
 		}
 
-		internal unsafe static void FreeSetHead(std.bv* self)
+		internal unsafe static void FreeSetHead(std.set_tree_val* self)
 		{
 			Module1.delete((void*)*(int*)((IntPtr)self + 4));
 		}
@@ -1469,13 +1469,13 @@ namespace b
 		/// Every string is reset before the block is freed. All three pointers are zeroed, so an
 		/// empty vector needs no extra check.
 		/// </summary>
-		internal unsafe static void TidyStringVector(std.cf* self)
+		internal unsafe static void TidyStringVector(std.wstring_vector* self)
 		{
 			if (*(int*)self != 0)
 			{
 				Module1.OrphanAll((std._Container_base0*)self);
-				std.s* end = (std.s*)*(int*)((IntPtr)self + 4);
-				std.s* item = (std.s*)*(int*)self;
+				std.wstring* end = (std.wstring*)*(int*)((IntPtr)self + 4);
+				std.wstring* item = (std.wstring*)*(int*)self;
 				if (item != end)
 				{
 					do
@@ -1487,7 +1487,7 @@ namespace b
 						*(int*)((IntPtr)item + 20) = 7;
 						*(int*)((IntPtr)item + 16) = 0;
 						*(short*)item = 0;
-						item = (std.s*)((IntPtr)item + 28);
+						item = (std.wstring*)((IntPtr)item + 28);
 					}
 					while (item != end);
 				}
@@ -1501,7 +1501,7 @@ namespace b
 		/// <summary>
 		/// The caller must ensure [_Off, _Off+_Count) lies within capacity; no bounds are checked.
 		/// </summary>
-		internal unsafe static void FillChars(std.s* self, uint _Off, uint _Count, [MarshalAs(UnmanagedType.U2)] char _Ch)
+		internal unsafe static void FillChars(std.wstring* self, uint _Off, uint _Count, [MarshalAs(UnmanagedType.U2)] char _Ch)
 		{
 			if (_Count == 1)
 			{
@@ -1542,39 +1542,39 @@ namespace b
 			}
 		}
 
-		internal unsafe static sbyte* SetNodeIsNil(std.bw._Node* _Pnode)
+		internal unsafe static sbyte* SetNodeIsNil(std.set_tree_nod._Node* _Pnode)
 		{
 			return (sbyte*)((IntPtr)_Pnode + 17);
 		}
 
-		internal unsafe static std.bw._Node** SetNodeLeft(std.bw._Node* _Pnode)
+		internal unsafe static std.set_tree_nod._Node** SetNodeLeft(std.set_tree_nod._Node* _Pnode)
 		{
-			return (std.bw._Node**)(_Pnode);
+			return (std.set_tree_nod._Node**)(_Pnode);
 		}
 
-		internal unsafe static std.bw._Node** SetNodeParent(std.bw._Node* _Pnode)
+		internal unsafe static std.set_tree_nod._Node** SetNodeParent(std.set_tree_nod._Node* _Pnode)
 		{
-			return (std.bw._Node**)((IntPtr)_Pnode + 4);
+			return (std.set_tree_nod._Node**)((IntPtr)_Pnode + 4);
 		}
 
-		internal unsafe static std.bw._Node** SetNodeRight(std.bw._Node* _Pnode)
+		internal unsafe static std.set_tree_nod._Node** SetNodeRight(std.set_tree_nod._Node* _Pnode)
 		{
-			return (std.bw._Node**)((IntPtr)_Pnode + 8);
+			return (std.set_tree_nod._Node**)((IntPtr)_Pnode + 8);
 		}
 
-		internal unsafe static void DeallocateSetNode(std.bz* self, std.bw._Node* _Ptr, uint count)
+		internal unsafe static void DeallocateSetNode(std.set_node_allocator* self, std.set_tree_nod._Node* _Ptr, uint count)
 		{
 			Module1.delete((void*)_Ptr);
 		}
 
-		internal unsafe static void DeallocateDirectoryNodes(std.ci* self, DirectoryNode** _Ptr, uint count)
+		internal unsafe static void DeallocateDirectoryNodes(std.DirectoryNode_ptr_allocator* self, DirectoryNode** _Ptr, uint count)
 		{
 			Module1.delete((void*)_Ptr);
 		}
 
-		internal unsafe static void DestroyStringRange(std.cf* self, std.s* _First, std.s* _Last)
+		internal unsafe static void DestroyStringRange(std.wstring_vector* self, std.wstring* _First, std.wstring* _Last)
 		{
-			std.s* item = _First;
+			std.wstring* item = _First;
 			if (_First != _Last)
 			{
 				do
@@ -1586,13 +1586,13 @@ namespace b
 					*(int*)((IntPtr)item + 20) = 7;
 					*(int*)((IntPtr)item + 16) = 0;
 					*(short*)item = 0;
-					item = (std.s*)((IntPtr)item + 28);
+					item = (std.wstring*)((IntPtr)item + 28);
 				}
 				while (item != _Last);
 			}
 		}
 
-		internal unsafe static void DeallocateStrings(std.cj* self, std.s* _Ptr, uint count)
+		internal unsafe static void DeallocateStrings(std.wstring_allocator* self, std.wstring* _Ptr, uint count)
 		{
 			Module1.delete((void*)_Ptr);
 		}
@@ -1601,7 +1601,7 @@ namespace b
 		/// Set nodes hold left, parent and right at 0, 4 and 8, color at 16 and the sentinel flag
 		/// at 17.
 		/// </summary>
-		internal unsafe static sbyte* SetNodeColor(std.bw._Node* _Pnode)
+		internal unsafe static sbyte* SetNodeColor(std.set_tree_nod._Node* _Pnode)
 		{
 			return (sbyte*)((IntPtr)_Pnode + 16);
 		}
@@ -1611,7 +1611,7 @@ namespace b
 		/// AssignString runs. AssignString frees the target's buffer when capacity is 8 or more, so
 		/// that field must never hold leftover memory.
 		/// </summary>
-		internal unsafe static void ConstructString(std.cj* _Alval, std.s* _Pdest, std.s* _Src)
+		internal unsafe static void ConstructString(std.wstring_allocator* _Alval, std.wstring* _Pdest, std.wstring* _Src)
 		{
 			bool constructed = false;
 			try
@@ -1638,16 +1638,16 @@ namespace b
 		/// Byte count = element count * 4. The returned pointer is just past the last moved
 		/// element.
 		/// </summary>
-		internal unsafe static DirectoryNode** MoveDirectoryNodes(std.cg* self, DirectoryNode** _First, DirectoryNode** _Last, DirectoryNode** _Ptr)
+		internal unsafe static DirectoryNode** MoveDirectoryNodes(std.DirectoryNode_ptr_vector* self, DirectoryNode** _First, DirectoryNode** _Last, DirectoryNode** _Ptr)
 		{
 			uint byteCount = (uint)(int)((((long)_Last - (long)_First) >> 2) * 4);
 			return (DirectoryNode**)((IntPtr)Module1.memmove((void*)_Ptr, (void*)_First, byteCount) + (int)byteCount);
 		}
 
-		internal unsafe static std.s* MoveStrings(std.cf* self, std.s* _First, std.s* _Last, std.s* _Ptr)
+		internal unsafe static std.wstring* MoveStrings(std.wstring_vector* self, std.wstring* _First, std.wstring* _Last, std.wstring* _Ptr)
 		{
 			std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-			return Module1.wa(_First, _Last, _Ptr, (std.cj*)((IntPtr)self + 12), 0, tag);
+			return Module1.UninitializedMoveStrings(_First, _Last, _Ptr, (std.wstring_allocator*)((IntPtr)self + 12), 0, tag);
 		}
 
 		/// <summary>
@@ -1655,7 +1655,7 @@ namespace b
 		/// _Right is left as an empty inline string, so a caller must not use _Right's old text
 		/// afterwards. Assigning a string to itself does nothing.
 		/// </summary>
-		internal unsafe static std.s* AssignString(std.s* self, std.s* _Right)
+		internal unsafe static std.wstring* AssignString(std.wstring* self, std.wstring* _Right)
 		{
 			if (self != _Right)
 			{
@@ -1686,7 +1686,7 @@ namespace b
 			return self;
 		}
 
-		internal unsafe static void ConstructPathNode(std.bu* _Alval, PathNode** _Pdest, PathNode** _Src)
+		internal unsafe static void ConstructPathNode(std.PathNode_ptr_allocator* _Alval, PathNode** _Pdest, PathNode** _Src)
 		{
 			bool constructed = false;
 			try
@@ -1706,7 +1706,7 @@ namespace b
 			}
 		}
 
-		internal unsafe static void DestroyString(std.cj* _Alval, std.s* _Pdest)
+		internal unsafe static void DestroyString(std.wstring_allocator* _Alval, std.wstring* _Pdest)
 		{
 			if (8 <= *(int*)((IntPtr)_Pdest + 20))
 			{
@@ -1751,12 +1751,12 @@ namespace b
 			uint downloadItem = (uint)(*(int*)((IntPtr)self + 24));
 			if (downloadItem != 0u)
 			{
-				Module1.GetApiConst((co*)((IntPtr)self + 12)).CancelDownloadFile(Module1.GetFolderItemConst((bt*)downloadItem).ResourceId);
+				Module1.GetApiConst((gcroot_SkyDriveAPI*)((IntPtr)self + 12)).CancelDownloadFile(Module1.GetFolderItemConst((gcroot_FolderItemInfo*)downloadItem).ResourceId);
 				*(int*)((IntPtr)self + 24) = 0;
 			}
 			if (*(int*)((IntPtr)self + 28) != 0)
 			{
-				Module1.GetApiConst((co*)((IntPtr)self + 12)).CancelUploadFile(Module1.GetFolderItemConst((bt*)*(int*)((IntPtr)self + 28)).ResourceId, Module1.GetStringTarget((cp*)((IntPtr)self + 32)));
+				Module1.GetApiConst((gcroot_SkyDriveAPI*)((IntPtr)self + 12)).CancelUploadFile(Module1.GetFolderItemConst((gcroot_FolderItemInfo*)*(int*)((IntPtr)self + 28)).ResourceId, Module1.GetStringTarget((gcroot_String*)((IntPtr)self + 32)));
 				*(int*)((IntPtr)self + 28) = 0;
 			}
 		}
@@ -1787,7 +1787,7 @@ namespace b
 		internal unsafe static bool IsRegistered(CSkyDrive* self, char* username)
 		{
 			String name = new String(username);
-			int registered = Module1.GetApiConst((co*)((IntPtr)self + 12)).IsRegister(name);
+			int registered = Module1.GetApiConst((gcroot_SkyDriveAPI*)((IntPtr)self + 12)).IsRegister(name);
 			*(int*)((IntPtr)self + 8) = registered;
 			return 1 == registered;
 		}
@@ -1865,13 +1865,13 @@ namespace b
 
 		internal unsafe static CStdString* AssignStdString(CStdString* self, CStdString* src)
 		{
-			Module1.yh(self, (char*)*(int*)((IntPtr)src + 4), -1);
+			Module1.AssignStdStringChars(self, (char*)*(int*)((IntPtr)src + 4), -1);
 			return self;
 		}
 
 		internal unsafe static CStdString* AssignStdString(CStdString* self, char* pstr)
 		{
-			Module1.yh(self, pstr, -1);
+			Module1.AssignStdStringChars(self, pstr, -1);
 			return self;
 		}
 
@@ -1894,50 +1894,50 @@ namespace b
 
 		internal unsafe static CStdString* AppendStdString(CStdString* self, CStdString* src)
 		{
-			Module1.yg(self, (char*)*(int*)((IntPtr)src + 4));
+			Module1.AppendStdStringChars(self, (char*)*(int*)((IntPtr)src + 4));
 			return self;
 		}
 
 		internal unsafe static CStdString* AppendStdString(CStdString* self, char* pstr)
 		{
-			Module1.yg(self, pstr);
+			Module1.AppendStdStringChars(self, pstr);
 			return self;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe static bool StdStringEquals(CStdString* self, char* str)
 		{
-			return Module1.yx(self, str) == 0;
+			return Module1.CompareStdString(self, str) == 0;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe static bool StdStringNotEquals(CStdString* self, char* str)
 		{
-			return Module1.yx(self, str) != 0;
+			return Module1.CompareStdString(self, str) != 0;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe static bool StdStringLessOrEqual(CStdString* self, char* str)
 		{
-			return Module1.yx(self, str) <= 0;
+			return Module1.CompareStdString(self, str) <= 0;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe static bool StdStringLess(CStdString* self, char* str)
 		{
-			return Module1.yx(self, str) < 0;
+			return Module1.CompareStdString(self, str) < 0;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe static bool StdStringGreaterOrEqual(CStdString* self, char* str)
 		{
-			return Module1.yx(self, str) >= 0;
+			return Module1.CompareStdString(self, str) >= 0;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal unsafe static bool StdStringGreater(CStdString* self, char* str)
 		{
-			return Module1.yx(self, str) > 0;
+			return Module1.CompareStdString(self, str) > 0;
 		}
 
 		internal unsafe static int CompareNoCase(CStdString* self, char* pstr)
@@ -1968,16 +1968,16 @@ namespace b
 			return (int)((long)found - *(int*)((IntPtr)self + 4) >> 1);
 		}
 
-		internal unsafe static std.s* ConstructWideString(std.s* self, char* _Ptr, uint _Count)
+		internal unsafe static std.wstring* ConstructWideString(std.wstring* self, char* _Ptr, uint _Count)
 		{
 			*(int*)((IntPtr)self + 20) = 7;
 			*(int*)((IntPtr)self + 16) = 0;
 			*(short*)self = 0;
-			Module1.nq(self, _Ptr, _Count);
+			Module1.AssignStringChars(self, _Ptr, _Count);
 			return self;
 		}
 
-		internal unsafe static std.s* ConstructWideString(std.s* self, char* _Ptr)
+		internal unsafe static std.wstring* ConstructWideString(std.wstring* self, char* _Ptr)
 		{
 			*(int*)((IntPtr)self + 20) = 7;
 			*(int*)((IntPtr)self + 16) = 0;
@@ -1992,23 +1992,23 @@ namespace b
 				while (*(short*)end != 0);
 			}
 			uint length = (uint)((long)end - (long)_Ptr >> 1);
-			Module1.nq(self, _Ptr, length);
+			Module1.AssignStringChars(self, _Ptr, length);
 			return self;
 		}
 
-		internal unsafe static std.s* AssignStringFrom(std.s* self, std.s* _Right)
+		internal unsafe static std.wstring* AssignStringFrom(std.wstring* self, std.wstring* _Right)
 		{
 			return Module1.AssignString(self, _Right);
 		}
 
 		/// <summary>
-		/// GCHandle helpers: each co, bt and cp holds one GCHandle value in its first int. Free
+		/// GCHandle helpers: each gcroot holds one GCHandle value in its first int. Free
 		/// releases the handle and zeroes the field; after that the Get and Set helpers must not be
 		/// used on that field.
 		/// </summary>
 		[SecurityCritical]
 		[DebuggerStepThrough]
-		internal unsafe static void FreeApiHandle(co* self)
+		internal unsafe static void FreeApiHandle(gcroot_SkyDriveAPI* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2018,7 +2018,7 @@ namespace b
 
 		[SecurityCritical]
 		[DebuggerStepThrough]
-		internal unsafe static co* SetApiTarget(co* self, RaldeVik.SkyDriveAPI api)
+		internal unsafe static gcroot_SkyDriveAPI* SetApiTarget(gcroot_SkyDriveAPI* self, RaldeVik.SkyDriveAPI api)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2027,7 +2027,7 @@ namespace b
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe static RaldeVik.SkyDriveAPI GetApi(co* self)
+		internal unsafe static RaldeVik.SkyDriveAPI GetApi(gcroot_SkyDriveAPI* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2035,7 +2035,7 @@ namespace b
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe static RaldeVik.SkyDriveAPI GetApiConst(co* self)
+		internal unsafe static RaldeVik.SkyDriveAPI GetApiConst(gcroot_SkyDriveAPI* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2044,7 +2044,7 @@ namespace b
 
 		[DebuggerStepThrough]
 		[SecuritySafeCritical]
-		internal unsafe static bt* AllocFolderItemHandle(bt* self)
+		internal unsafe static gcroot_FolderItemInfo* AllocFolderItemHandle(gcroot_FolderItemInfo* self)
 		{
 			IntPtr pointer = (IntPtr)GCHandle.Alloc(null);
 			*(int*)self = (int)pointer.ToPointer();
@@ -2055,7 +2055,7 @@ namespace b
 		/// Makes a new, separate handle to the same object, so each copy frees its own handle.
 		/// </summary>
 		[SpecialName]
-		internal unsafe static bt* AllocFolderItemHandle(bt* self, bt* other)
+		internal unsafe static gcroot_FolderItemInfo* AllocFolderItemHandle(gcroot_FolderItemInfo* self, gcroot_FolderItemInfo* other)
 		{
 			IntPtr otherPointer = (IntPtr)(*(int*)other);
 			GCHandle otherHandle = (GCHandle)otherPointer;
@@ -2066,7 +2066,7 @@ namespace b
 
 		[SecurityCritical]
 		[DebuggerStepThrough]
-		internal unsafe static void FreeFolderItemHandle(bt* self)
+		internal unsafe static void FreeFolderItemHandle(gcroot_FolderItemInfo* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2076,7 +2076,7 @@ namespace b
 
 		[SecurityCritical]
 		[DebuggerStepThrough]
-		internal unsafe static bt* SetFolderItem(bt* self, RaldeVik.FolderItemInfo item)
+		internal unsafe static gcroot_FolderItemInfo* SetFolderItem(gcroot_FolderItemInfo* self, RaldeVik.FolderItemInfo item)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2084,7 +2084,7 @@ namespace b
 			return self;
 		}
 
-		internal unsafe static bt* SetFolderItem(bt* self, bt* other)
+		internal unsafe static gcroot_FolderItemInfo* SetFolderItem(gcroot_FolderItemInfo* self, gcroot_FolderItemInfo* other)
 		{
 			RaldeVik.FolderItemInfo item = Module1.GetFolderItem(other);
 			IntPtr pointer = (IntPtr)(*(int*)self);
@@ -2094,7 +2094,7 @@ namespace b
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe static RaldeVik.FolderItemInfo GetFolderItem(bt* self)
+		internal unsafe static RaldeVik.FolderItemInfo GetFolderItem(gcroot_FolderItemInfo* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2102,7 +2102,7 @@ namespace b
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe static RaldeVik.FolderItemInfo GetFolderItemConst(bt* self)
+		internal unsafe static RaldeVik.FolderItemInfo GetFolderItemConst(gcroot_FolderItemInfo* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2111,7 +2111,7 @@ namespace b
 
 		[SecurityCritical]
 		[DebuggerStepThrough]
-		internal unsafe static void FreeStringHandle(cp* self)
+		internal unsafe static void FreeStringHandle(gcroot_String* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2121,7 +2121,7 @@ namespace b
 
 		[DebuggerStepThrough]
 		[SecurityCritical]
-		internal unsafe static cp* SetStringTarget(cp* self, String text)
+		internal unsafe static gcroot_String* SetStringTarget(gcroot_String* self, String text)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2130,7 +2130,7 @@ namespace b
 		}
 
 		[SecuritySafeCritical]
-		internal unsafe static String GetStringTarget(cp* self)
+		internal unsafe static String GetStringTarget(gcroot_String* self)
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
@@ -2138,7 +2138,7 @@ namespace b
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
-		internal unsafe static bool StringEquals(std.s* _Left, char* _Right)
+		internal unsafe static bool StringEquals(std.wstring* _Left, char* _Right)
 		{
 			char* end = _Right;
 			if (*(short*)_Right != 0)
@@ -2150,20 +2150,20 @@ namespace b
 				while (*(short*)end != 0);
 			}
 			uint length = (uint)((long)end - (long)_Right >> 1);
-			return Module1.zy(_Left, 0u, (uint)(*(int*)((IntPtr)_Left + 16)), _Right, length) == 0;
+			return Module1.CompareStringChars(_Left, 0u, (uint)(*(int*)((IntPtr)_Left + 16)), _Right, length) == 0;
 		}
 
 		/// <summary>
 		/// Acts only when the new capacity can hold the current text and differs from the current
-		/// one. After nu reallocates, the old size and terminator are restored.
+		/// one. After GrowString reallocates, the old size and terminator are restored.
 		/// </summary>
-		internal unsafe static void ReserveString(std.s* self, uint _Newcap)
+		internal unsafe static void ReserveString(std.wstring* self, uint _Newcap)
 		{
 			uint size = (uint)(*(int*)((IntPtr)self + 16));
 			if (size <= _Newcap && *(int*)((IntPtr)self + 20) != (int)_Newcap)
 			{
 				uint oldSize = size;
-				if (Module1.nu(self, _Newcap, true))
+				if (Module1.GrowString(self, _Newcap, true))
 				{
 					*(int*)((IntPtr)self + 16) = (int)oldSize;
 					char* buffer;
@@ -2182,7 +2182,7 @@ namespace b
 
 		internal unsafe static void RegisterExitHandler()
 		{
-			Module1._atexit_m((delegate* <void>)(&Module1.aad));
+			Module1._atexit_m((delegate* <void>)(&Module1.ExitHandler));
 		}
 
 		/// <summary>
@@ -2244,13 +2244,13 @@ namespace b
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal static bool NeedsNativeInitialization()
 		{
-			return Module1.aam() && !Module1.mq || Module1.aan() && !Module1.ms && Module1.__native_startup_state == __enative_startup_state.__uninitialized;
+			return Module1.HasPerProcessPart() && !Module1.processExitListInitialized || Module1.HasNativePart() && !Module1.nativeInitialized && Module1.__native_startup_state == __enative_startup_state.__uninitialized;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		internal static bool IsNativeInitialized()
 		{
-			return Module1.mr;
+			return Module1.defaultDomainInitialized;
 		}
 
 		internal static void ResetDomainInitialized()
@@ -2292,15 +2292,15 @@ namespace b
 		internal unsafe static void InitializeDefaultDomain(LanguageSupport* self)
 		{
 			// Sets the stage message before default-domain initialization.
-			Module1.SetStringTarget((cp*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-			Module1.aaq();
+			Module1.SetStringTarget((gcroot_String*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+			Module1.InitializeProcessAndNative();
 		}
 
 		[SecurityCritical]
 		[DebuggerStepThrough]
 		internal unsafe static void RegisterUnloadEvents(LanguageSupport* self)
 		{
-			Module1.SetStringTarget((cp*)self, "The C++ module failed to load during registration for the unload events.\n");
+			Module1.SetStringTarget((gcroot_String*)self, "The C++ module failed to load during registration for the unload events.\n");
 			Module1.RegisterModuleUninitializer(new EventHandler(Module1.DomainUnload));
 		}
 
@@ -2311,28 +2311,29 @@ namespace b
 		}
 
 		/// <summary>
-		/// Runs the native exit callbacks, then the C runtime's _cexit only if mw is set, and
-		/// resets the startup state so a later domain can initialize again.
+		/// Runs the native exit callbacks, then the C runtime's _cexit only if nativeStartedHere is
+		/// set, and resets the startup state so a later domain can initialize again.
 		/// </summary>
 		[SecurityCritical]
 		internal unsafe static int UninitializeDefaultDomain(void* cookie)
 		{
 			Module1._exit_callback();
-			Module1.mq = false;
-			if (Module1.mw)
+			Module1.processExitListInitialized = false;
+			if (Module1.nativeStartedHere)
 			{
 				Module1._cexit();
 				Module1.__native_startup_state = __enative_startup_state.__uninitialized;
-				Module1.mw = false;
+				Module1.nativeStartedHere = false;
 			}
-			Module1.ms = false;
+			Module1.nativeInitialized = false;
 			return 0;
 		}
 
 		/// <summary>
 		/// Runs at most once per appdomain: only after initialization, and Interlocked.Exchange
-		/// lets only the first caller through. The domain counter mt is decremented, and abh runs
-		/// only when it reaches zero, so shared teardown happens with the last domain.
+		/// lets only the first caller through. The domain counter domainCount is decremented, and
+		/// UninitializeLastDomain runs only when it reaches zero, so shared teardown happens with
+		/// the last domain.
 		/// </summary>
 		[SecurityCritical]
 		[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -2341,11 +2342,11 @@ namespace b
 		{
 			if (Module1.domainInitialized != 0 && Interlocked.Exchange(ref Module1.domainUninitialized, 1) == 0)
 			{
-				bool lastDomain = Interlocked.Decrement(ref Module1.mt) == 0;
+				bool lastDomain = Interlocked.Decrement(ref Module1.domainCount) == 0;
 				Module1.AppExitCallback();
 				if (lastDomain)
 				{
-					Module1.abh();
+					Module1.UninitializeLastDomain();
 				}
 			}
 		}
@@ -2361,11 +2362,11 @@ namespace b
 		{
 			try
 			{
-				bool lastDomain = Interlocked.Decrement(ref Module1.mt) == 0;
+				bool lastDomain = Interlocked.Decrement(ref Module1.domainCount) == 0;
 				Module1.AppExitCallback();
 				if (lastDomain)
 				{
-					Module1.abh();
+					Module1.UninitializeLastDomain();
 				}
 			}
 			catch (Exception nestedException)
@@ -2381,14 +2382,14 @@ namespace b
 		[SecurityCritical]
 		internal unsafe static LanguageSupport* ConstructLanguageSupport(LanguageSupport* self)
 		{
-			Module1.AllocStringHandle((cp*)self);
+			Module1.AllocStringHandle((gcroot_String*)self);
 			return self;
 		}
 
 		[SecurityCritical]
 		internal unsafe static void DestroyLanguageSupport(LanguageSupport* self)
 		{
-			Module1.FreeStringHandle((cp*)self);
+			Module1.FreeStringHandle((gcroot_String*)self);
 		}
 
 		/// <summary>
@@ -2403,7 +2404,7 @@ namespace b
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
-				Module1.SetStringTarget((cp*)self, "The C++ module failed to load.\n");
+				Module1.SetStringTarget((gcroot_String*)self, "The C++ module failed to load.\n");
 				// The increment sits in the finally of a constrained region, so an asynchronous
 				// abort cannot separate it from the counted flag. Cleanup then runs only when the
 				// count was really taken.
@@ -2413,10 +2414,10 @@ namespace b
 				}
 				finally
 				{
-					Interlocked.Increment(ref Module1.mt);
+					Interlocked.Increment(ref Module1.domainCount);
 					counted = true;
 				}
-				Module1.abe(self);
+				Module1.RunInitializationStages(self);
 			}
 			catch (Exception failure)
 			{
@@ -2424,7 +2425,7 @@ namespace b
 				{
 					Module1.CleanupOnLoadFailure(self, failure);
 				}
-				Module1.ThrowModuleLoadException(Module1.GetStringTarget((cp*)self), failure);
+				Module1.ThrowModuleLoadException(Module1.GetStringTarget((gcroot_String*)self), failure);
 			}
 			catch
 			{
@@ -2432,13 +2433,13 @@ namespace b
 				{
 					Module1.CleanupOnLoadFailure(self, null);
 				}
-				Module1.ThrowModuleLoadException(Module1.GetStringTarget((cp*)self), (Exception)null);
+				Module1.ThrowModuleLoadException(Module1.GetStringTarget((gcroot_String*)self), (Exception)null);
 			}
 		}
 
 		[DebuggerStepThrough]
 		[SecuritySafeCritical]
-		internal unsafe static cp* AllocStringHandle(cp* self)
+		internal unsafe static gcroot_String* AllocStringHandle(gcroot_String* self)
 		{
 			IntPtr pointer = (IntPtr)GCHandle.Alloc(null);
 			*(int*)self = (int)pointer.ToPointer();
@@ -2465,7 +2466,7 @@ namespace b
 		internal unsafe static void SetLockObject(object value)
 		{
 			Module1.lockObjectHandle = null;
-			Module1.abr(value);
+			Module1.StoreLockObject(value);
 		}
 
 		[DebuggerStepThrough]
@@ -2473,7 +2474,7 @@ namespace b
 		[SecuritySafeCritical]
 		internal static bool HasLockObject()
 		{
-			return Module1.abs() != null;
+			return Module1.GetLockObject() != null;
 		}
 
 		/// <summary>
@@ -2493,7 +2494,7 @@ namespace b
 		}
 
 		/// <summary>
-		/// When the last reference is released the lock object is dropped through abt.
+		/// When the last reference is released the lock object is dropped through FreeLockObject.
 		/// </summary>
 		[DebuggerStepThrough]
 		[SecurityCritical]
@@ -2502,7 +2503,7 @@ namespace b
 			Module1.lockReferenceCount--;
 			if (Module1.lockReferenceCount == 0)
 			{
-				Module1.abt();
+				Module1.FreeLockObject();
 			}
 		}
 
@@ -2510,14 +2511,14 @@ namespace b
 		[SecurityCritical]
 		internal static void EnterLock()
 		{
-			Monitor.Enter(Module1.abs());
+			Monitor.Enter(Module1.GetLockObject());
 		}
 
 		[DebuggerStepThrough]
 		[SecurityCritical]
 		internal static void ExitLock()
 		{
-			Monitor.Exit(Module1.abs());
+			Monitor.Exit(Module1.GetLockObject());
 		}
 
 		/// <summary>
@@ -2671,9 +2672,9 @@ namespace b
 			if (Module1.AcquireLockReference() == lockTaken)
 			{
 				IntPtr block = Marshal.AllocHGlobal(128);
-				Module1.nb = (delegate* <void>*)Module1.EncodePointer(block.ToPointer());
-				Module1.nc = Module1.nb;
-				Module1.na = 32u;
+				Module1.__onexitbegin_m = (delegate* <void>*)Module1.EncodePointer(block.ToPointer());
+				Module1.__onexitend_m = Module1.__onexitbegin_m;
+				Module1.__exit_list_size_m = 32u;
 				result = 1;
 			}
 			return result;

@@ -10,7 +10,7 @@ namespace std
 	/// std::wstring: text or heap pointer at 0, size at 16, capacity at 20.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 28)]
-	internal struct s
+	internal struct wstring
 	{
 	}
 
@@ -33,83 +33,83 @@ namespace std
 	}
 
 	/// <summary>
-	/// Vectors: first, last and end at 0, 4 and 8, allocator at 12. ax holds _path_buffer, ba
-	/// AF_FileInfo, ce and cf std.s, cg DirectoryNode*.
+	/// Vectors: first, last and end at 0, 4 and 8, allocator at 12. path_list is the list of
+	/// paths that ListPaths fills.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
-	internal struct ax
+	internal struct path_buffer_vector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
-	internal struct ba
+	internal struct AF_FileInfo_vector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
-	internal struct ce
+	internal struct path_list
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
-	internal struct cf
+	internal struct wstring_vector
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 16)]
-	internal struct cg
+	internal struct DirectoryNode_ptr_vector
 	{
 	}
 
 	/// <summary>
-	/// Allocators, which hold no state: bh for _path_buffer, cj for std.s, ci for DirectoryNode*,
-	/// bu for PathNode*, bf for map nodes and bz for set nodes.
+	/// Allocators, which hold no state.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct bh
+	internal struct path_buffer_allocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct cj
+	internal struct wstring_allocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct ci
+	internal struct DirectoryNode_ptr_allocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct bu
+	internal struct PathNode_ptr_allocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct bf
+	internal struct map_node_allocator
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct bz
+	internal struct set_node_allocator
 	{
 	}
 
 	/// <summary>
-	/// Map trees (ay, its base be, its value bd): the head node pointer at 4 and the size at 8.
+	/// Map trees (map_tree, its bases map_tree_val and map_tree_nod): the head node pointer at 4
+	/// and the size at 8.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct ay
+	internal struct map_tree
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct be
+	internal struct map_tree_val
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bd
+	internal struct map_tree_nod
 	{
 		/// <summary>
 		/// Left, parent and right at 0, 4 and 8, the color byte at 4432 and the sentinel flag at
@@ -122,20 +122,20 @@ namespace std
 	}
 
 	/// <summary>
-	/// Set trees (bs, its base bv, its value bw), laid out as the map trees.
+	/// Set trees (set_tree, its bases set_tree_val and set_tree_nod), laid out as the map trees.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bs
+	internal struct set_tree
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bv
+	internal struct set_tree_val
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 12)]
-	internal struct bw
+	internal struct set_tree_nod
 	{
 		/// <summary>
 		/// Left, parent and right at 0, 4 and 8, the value at 12, color at 16 and the sentinel
@@ -160,15 +160,15 @@ namespace ATL
 	}
 
 	/// <summary>
-	/// CString (u) and its base CSimpleString (v): one pointer to the text at 0.
+	/// CStringT and its base CSimpleStringT: one pointer to the text at 0.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct u
+	internal struct CStringT
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct v
+	internal struct CSimpleStringT
 	{
 	}
 
@@ -212,8 +212,8 @@ namespace b
 
 	/// <summary>
 	/// A SkyDrive drive: vtable at 0, last error at 4, the cached IsRegister answer at 8, the
-	/// client (co) at 12, the download item (bt*) at 24, the upload item (bt*) at 28 and the
-	/// upload's name (cp) at 32.
+	/// client at 12, the download item (gcroot_FolderItemInfo*) at 24, the upload item at 28 and
+	/// the upload's name at 32.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 36)]
 	internal struct CSkyDrive
@@ -281,26 +281,26 @@ namespace b
 	}
 
 	/// <summary>
-	/// Handles to managed objects, one GCHandle value in an int: co a SkyDriveAPI, bt a
-	/// FolderItemInfo, cp a String.
+	/// Handles to managed objects, one GCHandle value in an int, as gcroot keeps them.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct co
+	internal struct gcroot_SkyDriveAPI
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct bt
+	internal struct gcroot_FolderItemInfo
 	{
 	}
 
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
-	internal struct cp
+	internal struct gcroot_String
 	{
 	}
 
 	/// <summary>
-	/// The module's start-up state: the handle (cp) to the message of the stage that runs.
+	/// The module's start-up state: the handle (gcroot_String) to the message of the stage that
+	/// runs.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 4)]
 	internal struct LanguageSupport

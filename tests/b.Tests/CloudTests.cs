@@ -34,7 +34,7 @@ namespace b.Tests
         }
 
         /// <summary>
-        /// A CSkyDrive whose client handle (co at 12) holds a SkyDriveAPI, and its cached answer
+        /// A CSkyDrive whose client handle at 12 holds a SkyDriveAPI, and its cached answer
         /// at 8 set to 7.
         /// </summary>
         private static CSkyDrive* NewSkyDrive()
@@ -103,7 +103,7 @@ namespace b.Tests
                 Assert.False(Module1.IsUserRegistered(&client, nobody));
                 Assert.Equal(0, *(int*)((byte*)drive + 8));
             }
-            Module1.FreeApiHandle((co*)((byte*)drive + 12));
+            Module1.FreeApiHandle((gcroot_SkyDriveAPI*)((byte*)drive + 12));
             Directory.Delete(root, true);
         }
 
@@ -111,14 +111,14 @@ namespace b.Tests
         public void CancelSkyDriveFileZeroesBothTransferHandles()
         {
             CSkyDrive* drive = NewSkyDrive();
-            bt* download = (bt*)ModuleMemory.Alloc(4);
-            bt* upload = (bt*)ModuleMemory.Alloc(4);
+            gcroot_FolderItemInfo* download = (gcroot_FolderItemInfo*)ModuleMemory.Alloc(4);
+            gcroot_FolderItemInfo* upload = (gcroot_FolderItemInfo*)ModuleMemory.Alloc(4);
             Module1.AllocFolderItemHandle(download);
             Module1.SetFolderItem(download, new FolderItemInfo { ResourceId = "file.1" });
             Module1.AllocFolderItemHandle(upload);
             Module1.SetFolderItem(upload, new FolderItemInfo { ResourceId = "file.2" });
-            Module1.AllocStringHandle((cp*)((byte*)drive + 32));
-            Module1.SetStringTarget((cp*)((byte*)drive + 32), "notes.txt");
+            Module1.AllocStringHandle((gcroot_String*)((byte*)drive + 32));
+            Module1.SetStringTarget((gcroot_String*)((byte*)drive + 32), "notes.txt");
             *(int*)((byte*)drive + 24) = (int)download;
             *(int*)((byte*)drive + 28) = (int)upload;
 
@@ -129,8 +129,8 @@ namespace b.Tests
 
             Module1.FreeFolderItemHandle(download);
             Module1.FreeFolderItemHandle(upload);
-            Module1.FreeStringHandle((cp*)((byte*)drive + 32));
-            Module1.FreeApiHandle((co*)((byte*)drive + 12));
+            Module1.FreeStringHandle((gcroot_String*)((byte*)drive + 32));
+            Module1.FreeApiHandle((gcroot_SkyDriveAPI*)((byte*)drive + 12));
         }
     }
 }

@@ -21,13 +21,13 @@ namespace b.Tests
             *(int*)buffer = isFile;
             fixed (char* text = path)
             {
-                Module1.ConstructWideString((std.s*)((byte*)buffer + 4), text);
+                Module1.ConstructWideString((std.wstring*)((byte*)buffer + 4), text);
             }
         }
 
-        private static string PathAt(std.ax* vector, int index)
+        private static string PathAt(std.path_buffer_vector* vector, int index)
         {
-            return ModuleMemory.Text((std.s*)((byte*)*(int*)vector + index * 32 + 4));
+            return ModuleMemory.Text((std.wstring*)((byte*)*(int*)vector + index * 32 + 4));
         }
 
         [Fact]
@@ -39,17 +39,17 @@ namespace b.Tests
 
             SetName(info, "quarterly-report.doc");
             Module1.AF_FileInfo2path_buffer(info, &buffer);
-            Assert.Equal("quarterly-report.doc", ModuleMemory.Text((std.s*)((byte*)&buffer + 4)));
+            Assert.Equal("quarterly-report.doc", ModuleMemory.Text((std.wstring*)((byte*)&buffer + 4)));
             Assert.Equal(1, *(int*)&buffer);
 
             SetName(info, "photos");
             *((byte*)info + 4312) = 1;
             Module1.AF_FileInfo2path_buffer(info, &buffer);
-            Assert.Equal("photos", ModuleMemory.Text((std.s*)((byte*)&buffer + 4)));
+            Assert.Equal("photos", ModuleMemory.Text((std.wstring*)((byte*)&buffer + 4)));
             Assert.Equal(0, *(int*)&buffer);
             Module1.DestroyPathBuffer(&buffer);
 
-            std.ba files;
+            std.AF_FileInfo_vector files;
             *(int*)&files = (int)info;
             *(int*)((byte*)&files + 4) = (int)info + 4320;
             *(int*)((byte*)&files + 8) = (int)info + 2 * 4320;
@@ -62,7 +62,7 @@ namespace b.Tests
         [Fact]
         public void PushPathBufferGrowsAndCopiesAnElementOfTheSameVector()
         {
-            std.ax vector = default(std.ax);
+            std.path_buffer_vector vector = default(std.path_buffer_vector);
             _path_buffer buffer;
             string[] paths = { "one", "two", "a path longer than inline", "four", "five" };
             int[] capacities = { 1, 2, 3, 4, 6 };

@@ -10,9 +10,10 @@ namespace b.Tests
     public unsafe class ManagedTests
     {
         /// <summary>
-        /// Lays text out as an inline std.s (7 chars at most): text at 0, size at 16, capacity 7.
+        /// Lays text out as an inline std.wstring (7 chars at most): text at 0, size at 16,
+        /// capacity 7.
         /// </summary>
-        internal static void MakeInlineString(std.s* str, string text)
+        internal static void MakeInlineString(std.wstring* str, string text)
         {
             for (int i = 0; i < text.Length; i++)
             {
@@ -57,7 +58,7 @@ namespace b.Tests
         [Fact]
         public void FindInStringOnAnInlineString()
         {
-            std.s str;
+            std.wstring str;
             MakeInlineString(&str, "abcabc");
 
             fixed (char* pattern = "ca")
@@ -86,15 +87,15 @@ namespace b.Tests
         [Fact]
         public void LockObjectLivesFromTheFirstReferenceToTheLast()
         {
-            object saved = Module1.abs();
+            object saved = Module1.GetLockObject();
             int savedCount = Module1.lockReferenceCount;
-            Module1.abt();
+            Module1.FreeLockObject();
 
             Module1.AddLockReference();
-            object first = Module1.abs();
+            object first = Module1.GetLockObject();
             Assert.NotNull(first);
             Module1.AddLockReference();
-            Assert.Same(first, Module1.abs());
+            Assert.Same(first, Module1.GetLockObject());
             Module1.ReleaseLockReference();
             Assert.True(Module1.HasLockObject());
             Module1.ReleaseLockReference();

@@ -19,12 +19,12 @@ namespace b.Tests
             return block;
         }
 
-        internal static string Text(std.s* str)
+        internal static string Text(std.wstring* str)
         {
             return new string(Module1.StringAt(str, 0u), 0, *(int*)((byte*)str + 16));
         }
 
-        internal static int Capacity(std.s* str)
+        internal static int Capacity(std.wstring* str)
         {
             return *(int*)((byte*)str + 20);
         }

@@ -24,7 +24,7 @@ namespace b.Tests
         [Fact]
         public void PushDirectoryNodeGrowsAndCopiesAnElementOfTheSameVector()
         {
-            std.cg vector = default(std.cg);
+            std.DirectoryNode_ptr_vector vector = default(std.DirectoryNode_ptr_vector);
             int[] capacities = { 1, 2, 3 };
 
             for (int i = 0; i < 3; i++)

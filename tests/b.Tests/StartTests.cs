@@ -20,22 +20,22 @@ namespace b.Tests
         {
             Assert.Equal(1, Module1.domainInitialized);
             Assert.True(Module1.isDefaultDomain);
-            Assert.Equal(32u, Module1.na);
+            Assert.Equal(32u, Module1.__exit_list_size_m);
             Assert.Equal(32u, Module1.__exit_list_size_app_domain);
-            Assert.True(Module1.mq && Module1.ms && Module1.mw);
+            Assert.True(Module1.processExitListInitialized && Module1.nativeInitialized && Module1.nativeStartedHere);
             Assert.Equal(__enative_startup_state.__initialized, Module1.__native_startup_state);
             Assert.Equal(Progress.State.Finished, Module1.fourthInitState);
-            int domains = Module1.mt;
+            int domains = Module1.domainCount;
 
             Module1.DomainUnload(null, EventArgs.Empty);
-            Assert.Equal(domains - 1, Module1.mt);
+            Assert.Equal(domains - 1, Module1.domainCount);
             Assert.Equal(0u, Module1.__exit_list_size_app_domain);
-            Assert.Equal(0u, Module1.na);
-            Assert.False(Module1.mq || Module1.ms || Module1.mw);
+            Assert.Equal(0u, Module1.__exit_list_size_m);
+            Assert.False(Module1.processExitListInitialized || Module1.nativeInitialized || Module1.nativeStartedHere);
             Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
 
             Module1.DomainUnload(null, EventArgs.Empty);
-            Assert.Equal(domains - 1, Module1.mt);
+            Assert.Equal(domains - 1, Module1.domainCount);
         }
 
         [Fact]

@@ -5,11 +5,11 @@ using Xunit;
 namespace b.Tests
 {
     /// <summary>
-    /// std::wstring (std.s), ATL CString and CStdString through Module1's functions.
+    /// std::wstring (std.wstring), ATL CString and CStdString through Module1's functions.
     /// </summary>
     public unsafe class StringTests
     {
-        private static void Construct(std.s* str, string text)
+        private static void Construct(std.wstring* str, string text)
         {
             fixed (char* chars = text)
             {
@@ -20,8 +20,8 @@ namespace b.Tests
         [Fact]
         public void ConstructWideStringIsInlineWhenShortAndOnTheHeapWhenLong()
         {
-            std.s shortString;
-            std.s longString;
+            std.wstring shortString;
+            std.wstring longString;
             Construct(&shortString, "abc");
             Construct(&longString, "the quick brown fox");
 
@@ -47,7 +47,7 @@ namespace b.Tests
         [Fact]
         public void ReserveStringGrowsAndTrimsBackInline()
         {
-            std.s str;
+            std.wstring str;
             Construct(&str, "abc");
 
             Module1.ReserveString(&str, 20u);
@@ -66,8 +66,8 @@ namespace b.Tests
         [Fact]
         public void AssignStringMovesAndAssignFromInsideKeepsTheTail()
         {
-            std.s source;
-            std.s target;
+            std.wstring source;
+            std.wstring target;
             Construct(&source, "a string on the heap");
             Construct(&target, "old");
             int buffer = *(int*)&source;
@@ -78,7 +78,7 @@ namespace b.Tests
             Assert.Equal("", ModuleMemory.Text(&source));
             Assert.Equal(7, ModuleMemory.Capacity(&source));
 
-            Module1.nq(&target, Module1.StringAt(&target, 9u), 100u);
+            Module1.AssignStringChars(&target, Module1.StringAt(&target, 9u), 100u);
             Assert.Equal("on the heap", ModuleMemory.Text(&target));
             Module1.TidyString(&target);
         }
@@ -86,26 +86,26 @@ namespace b.Tests
         [Fact]
         public void StringComparesByOffsetAndRejectsAnOffsetPastTheSize()
         {
-            std.s str;
+            std.wstring str;
             Construct(&str, "abcdef");
 
             fixed (char* cd = "cd")
             fixed (char* cdx = "cdx")
             {
-                Assert.Equal(0, Module1.zy(&str, 2u, 2u, cd, 2u));
-                Assert.Equal(1, Module1.zy(&str, 2u, 4u, cd, 2u));
-                Assert.Equal(-1, Module1.zy(&str, 2u, 2u, cdx, 3u));
+                Assert.Equal(0, Module1.CompareStringChars(&str, 2u, 2u, cd, 2u));
+                Assert.Equal(1, Module1.CompareStringChars(&str, 2u, 4u, cd, 2u));
+                Assert.Equal(-1, Module1.CompareStringChars(&str, 2u, 2u, cdx, 3u));
                 IntPtr strAddress = (IntPtr)(&str);
                 IntPtr cdAddress = (IntPtr)cd;
-                Assert.Throws<ArgumentOutOfRangeException>(() => Module1.zy((std.s*)strAddress, 7u, 1u, (char*)cdAddress, 2u));
+                Assert.Throws<ArgumentOutOfRangeException>(() => Module1.CompareStringChars((std.wstring*)strAddress, 7u, 1u, (char*)cdAddress, 2u));
             }
         }
 
         [Fact]
         public void PushStringGrowsTheVectorAndMovesTheStrings()
         {
-            std.cf vector = default(std.cf);
-            std.s str;
+            std.wstring_vector vector = default(std.wstring_vector);
+            std.wstring str;
             string[] texts = { "one", "two", "a string longer than inline", "four", "five" };
             // Growth is by half the capacity, or by the one element needed when that is more.
             int[] capacities = { 1, 2, 3, 4, 6 };
@@ -119,7 +119,7 @@ namespace b.Tests
             }
             for (int i = 0; i < texts.Length; i++)
             {
-                Assert.Equal(texts[i], ModuleMemory.Text((std.s*)(*(int*)&vector + i * 28)));
+                Assert.Equal(texts[i], ModuleMemory.Text((std.wstring*)(*(int*)&vector + i * 28)));
             }
             Module1.TidyStringVector(&vector);
             Assert.Equal(0, *(int*)&vector);
@@ -129,7 +129,7 @@ namespace b.Tests
         public void GetBufferGrowsOrForksTheCString()
         {
             char* text = ModuleMemory.NewCString("hello", 100, 1);
-            ATL.v str = *(ATL.v*)&text;
+            ATL.CSimpleStringT str = *(ATL.CSimpleStringT*)&text;
 
             Assert.True(Module1.GetBuffer(&str, 50) == text);
             char* grown = Module1.GetBuffer(&str, 120);
@@ -137,12 +137,12 @@ namespace b.Tests
             Assert.Equal("hello", new string(grown));
 
             char* other = ModuleMemory.NewCString("hello", 100, 1);
-            ATL.v second = *(ATL.v*)&other;
+            ATL.CSimpleStringT second = *(ATL.CSimpleStringT*)&other;
             Module1.PrepareWrite(&second, 200);
             Assert.Equal(200, ModuleMemory.CStringHeader(Module1.GetStringPointer(&second), 8));
 
             char* shared = ModuleMemory.NewCString("shared", 10, 2);
-            ATL.v third = *(ATL.v*)&shared;
+            ATL.CSimpleStringT third = *(ATL.CSimpleStringT*)&shared;
             char* forked = Module1.GetBuffer(&third, 8);
             Assert.True(forked != shared);
             Assert.Equal("shared", new string(forked));
@@ -151,17 +151,17 @@ namespace b.Tests
             Assert.Equal("shared", new string(shared));
 
             IntPtr thirdAddress = (IntPtr)(&third);
-            Assert.Throws<ArgumentException>(() => Module1.GetBuffer((ATL.v*)thirdAddress, -1));
+            Assert.Throws<ArgumentException>(() => Module1.GetBuffer((ATL.CSimpleStringT*)thirdAddress, -1));
         }
 
         [Fact]
         public void TrimRightCharDropsOnlyTheTrailingRun()
         {
             char* text = ModuleMemory.NewCString("a//b//", 10, 1);
-            ATL.u str = *(ATL.u*)&text;
+            ATL.CStringT str = *(ATL.CStringT*)&text;
 
             Module1.TrimRightChar(&str, '/');
-            Assert.Equal("a//b", new string(Module1.GetStringPointer((ATL.v*)&str)));
+            Assert.Equal("a//b", new string(Module1.GetStringPointer((ATL.CSimpleStringT*)&str)));
             Assert.Equal(4, ModuleMemory.CStringHeader(text, 4));
         }
 
