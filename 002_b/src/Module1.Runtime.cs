@@ -351,7 +351,7 @@ namespace b
 				*(int*)((IntPtr)path + 20) = 7;
 				*(int*)((IntPtr)path + 16) = 0;
 				*(short*)path = 0;
-				Module1.AssignString(path, (std.wstring*)((IntPtr)_First + 4));
+				Module1.MoveAssignString(path, (std.wstring*)((IntPtr)_First + 4));
 				_Dest = (_path_buffer*)((IntPtr)_Dest + 32);
 			}
 			return _Dest;

@@ -1289,7 +1289,7 @@ namespace b
 
 		/// <summary>
 		/// Same aliasing rule for 28-byte strings. Each new slot is set to the empty inline state
-		/// before AssignString moves the text in.
+		/// before MoveAssignString moves the text in.
 		/// </summary>
 		internal unsafe static void PushString(std.wstring_vector* self, std.wstring* _Val)
 		{
@@ -1314,7 +1314,7 @@ namespace b
 						*(int*)((IntPtr)slot + 20) = 7;
 						*(int*)((IntPtr)slot + 16) = 0;
 						*(short*)slot = 0;
-						Module1.AssignString(slot, source);
+						Module1.MoveAssignString(slot, source);
 					}
 					constructed = true;
 				}
@@ -1342,7 +1342,7 @@ namespace b
 						*(int*)((IntPtr)slot + 20) = 7;
 						*(int*)((IntPtr)slot + 16) = 0;
 						*(short*)slot = 0;
-						Module1.AssignString(slot, _Val);
+						Module1.MoveAssignString(slot, _Val);
 					}
 					constructed = true;
 				}
@@ -1608,8 +1608,8 @@ namespace b
 
 		/// <summary>
 		/// The target is set to the empty inline state (capacity 7, size 0, first char 0) before
-		/// AssignString runs. AssignString frees the target's buffer when capacity is 8 or more, so
-		/// that field must never hold leftover memory.
+		/// MoveAssignString runs. MoveAssignString frees the target's buffer when capacity is 8 or
+		/// more, so that field must never hold leftover memory.
 		/// </summary>
 		internal unsafe static void ConstructString(std.wstring_allocator* _Alval, std.wstring* _Pdest, std.wstring* _Src)
 		{
@@ -1621,7 +1621,7 @@ namespace b
 					*(int*)((IntPtr)_Pdest + 20) = 7;
 					*(int*)((IntPtr)_Pdest + 16) = 0;
 					*(short*)_Pdest = 0;
-					Module1.AssignString(_Pdest, _Src);
+					Module1.MoveAssignString(_Pdest, _Src);
 				}
 				constructed = true;
 			}
@@ -1651,11 +1651,11 @@ namespace b
 		}
 
 		/// <summary>
-		/// Despite its name this is a move, not a copy. A heap buffer is taken over by pointer and
-		/// _Right is left as an empty inline string, so a caller must not use _Right's old text
-		/// afterwards. Assigning a string to itself does nothing.
+		/// A move, not a copy. A heap buffer is taken over by pointer and _Right is left as an empty
+		/// inline string, so a caller must not use _Right's old text afterwards. Assigning a string
+		/// to itself does nothing.
 		/// </summary>
-		internal unsafe static std.wstring* AssignString(std.wstring* self, std.wstring* _Right)
+		internal unsafe static std.wstring* MoveAssignString(std.wstring* self, std.wstring* _Right)
 		{
 			if (self != _Right)
 			{
@@ -1998,7 +1998,7 @@ namespace b
 
 		internal unsafe static std.wstring* AssignStringFrom(std.wstring* self, std.wstring* _Right)
 		{
-			return Module1.AssignString(self, _Right);
+			return Module1.MoveAssignString(self, _Right);
 		}
 
 		/// <summary>
@@ -2022,7 +2022,7 @@ namespace b
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
-			handle.Target = (object)api;
+			handle.Target = api;
 			return self;
 		}
 
@@ -2080,7 +2080,7 @@ namespace b
 		{
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
-			handle.Target = (object)item;
+			handle.Target = item;
 			return self;
 		}
 
@@ -2089,7 +2089,7 @@ namespace b
 			RaldeVik.FolderItemInfo item = Module1.GetFolderItem(other);
 			IntPtr pointer = (IntPtr)(*(int*)self);
 			GCHandle handle = (GCHandle)pointer;
-			handle.Target = (object)item;
+			handle.Target = item;
 			return self;
 		}
 
@@ -2236,7 +2236,7 @@ namespace b
 		[SecuritySafeCritical]
 		internal unsafe static int KeepAliveCallback(void* cookie)
 		{
-			GC.KeepAlive((object)int.MaxValue);
+			GC.KeepAlive(int.MaxValue);
 			return 0;
 		}
 
@@ -2433,7 +2433,7 @@ namespace b
 				{
 					Module1.CleanupOnLoadFailure(self, null);
 				}
-				Module1.ThrowModuleLoadException(Module1.GetStringTarget((gcroot_String*)self), (Exception)null);
+				Module1.ThrowModuleLoadException(Module1.GetStringTarget((gcroot_String*)self), null);
 			}
 		}
 
@@ -2456,7 +2456,7 @@ namespace b
 			if (Module1.lockObjectHandle != null)
 			{
 				IntPtr pointer = (IntPtr)Module1.lockObjectHandle;
-				return (ValueType)GCHandle.FromIntPtr(pointer);
+				return GCHandle.FromIntPtr(pointer);
 			}
 			return null;
 		}
@@ -2577,20 +2577,19 @@ namespace b
 		[SecurityCritical]
 		internal unsafe static int _atexit_helper(delegate* <void> func, uint* __pexit_list_size, void** __ponexitend_e, void** __ponexitbegin_e)
 		{
-			bool lockTaken = true;
 			delegate* <void> added = null;
 			if (func == null)
 			{
 				return -1;
 			}
-			if (Module1.TryEnterLock() == lockTaken)
+			if (Module1.TryEnterLock())
 			{
 				try
 				{
 					try
 					{
-						void* begin = (delegate* <void>*)Module1.DecodePointer((void*)(*(int*)__ponexitbegin_e));
-						void* end = (delegate* <void>*)Module1.DecodePointer((void*)(*(int*)__ponexitend_e));
+						void* begin = Module1.DecodePointer((void*)(*(int*)__ponexitbegin_e));
+						void* end = Module1.DecodePointer((void*)(*(int*)__ponexitend_e));
 						int usedBytes = (int)((long)end - (long)begin);
 						// Entries are 4 bytes. Growth starts once the used entries reach the
 						// stored capacity.
@@ -2610,9 +2609,9 @@ namespace b
 								{
 									growBytes = 2048u;
 								}
-								IntPtr grown = Marshal.ReAllocHGlobal((IntPtr)(void*)begin, new IntPtr((int)(oldBytes + growBytes)));
-								end = (delegate* <void>*)((long)grown.ToPointer() + usedBytes);
-								begin = (delegate* <void>*)grown.ToPointer();
+								IntPtr grown = Marshal.ReAllocHGlobal((IntPtr)begin, new IntPtr((int)(oldBytes + growBytes)));
+								end = (void*)((long)grown.ToPointer() + usedBytes);
+								begin = grown.ToPointer();
 								uint oldSize = (uint)(*(int*)__pexit_list_size);
 								uint growSize;
 								if (512u < oldSize)
@@ -2629,14 +2628,14 @@ namespace b
 							{
 								// If the larger block cannot be had, a smaller reallocation of
 								// four more entries is tried, and end is rebased to the new block.
-								IntPtr grown = Marshal.ReAllocHGlobal((IntPtr)(void*)begin, new IntPtr(*(int*)__pexit_list_size * 4 + 16));
-								end = (delegate* <void>*)((long)grown.ToPointer() - (long)begin + (long)end);
-								begin = (delegate* <void>*)grown.ToPointer();
+								IntPtr grown = Marshal.ReAllocHGlobal((IntPtr)begin, new IntPtr(*(int*)__pexit_list_size * 4 + 16));
+								end = (void*)((long)grown.ToPointer() - (long)begin + (long)end);
+								begin = grown.ToPointer();
 								*(int*)__pexit_list_size = *(int*)__pexit_list_size + 4;
 							}
 						}
 						*(int*)end = (int)(void*)func;
-						end = (delegate* <void>*)((IntPtr)(void*)end + 4);
+						end = (void*)((IntPtr)end + 4);
 						added = func;
 						*(int*)__ponexitbegin_e = (int)Module1.EncodePointer((void*)begin);
 						*(int*)__ponexitend_e = (int)Module1.EncodePointer((void*)end);
@@ -2667,12 +2666,11 @@ namespace b
 		[DebuggerStepThrough]
 		internal unsafe static int _initatexit_m()
 		{
-			bool lockTaken = true;
 			int result = 0;
-			if (Module1.AcquireLockReference() == lockTaken)
+			if (Module1.AcquireLockReference())
 			{
 				IntPtr block = Marshal.AllocHGlobal(128);
-				Module1.__onexitbegin_m = (delegate* <void>*)Module1.EncodePointer(block.ToPointer());
+				Module1.__onexitbegin_m = Module1.EncodePointer(block.ToPointer());
 				Module1.__onexitend_m = Module1.__onexitbegin_m;
 				Module1.__exit_list_size_m = 32u;
 				result = 1;
@@ -2688,11 +2686,10 @@ namespace b
 		[SecurityCritical]
 		internal unsafe static int _initatexit_app_domain()
 		{
-			bool lockTaken = true;
-			if (Module1.AcquireLockReference() == lockTaken)
+			if (Module1.AcquireLockReference())
 			{
 				IntPtr block = Marshal.AllocHGlobal(128);
-				Module1.__onexitbegin_app_domain = (delegate* <void>*)Module1.EncodePointer(block.ToPointer());
+				Module1.__onexitbegin_app_domain = Module1.EncodePointer(block.ToPointer());
 				Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
 				Module1.__exit_list_size_app_domain = 32u;
 			}

@@ -72,7 +72,7 @@ namespace b.Tests
             Construct(&target, "old");
             int buffer = *(int*)&source;
 
-            Module1.AssignString(&target, &source);
+            Module1.MoveAssignString(&target, &source);
             Assert.Equal("a string on the heap", ModuleMemory.Text(&target));
             Assert.Equal(buffer, *(int*)&target);
             Assert.Equal("", ModuleMemory.Text(&source));
