@@ -15,7 +15,7 @@ using System.Windows.Media.Animation;
 namespace galrelio
 {
     /// <summary>
-    /// MainWindow.xaml 的互動?輯
+    /// MainWindow.xaml 的互動邏輯
     /// </summary>
     public partial class MainWindow : Window
     {
@@ -125,12 +125,12 @@ namespace galrelio
             try {
                 // "0409" is the fallback language code used when there is no ini file or it has no
                 // Language entry.
-                string isELV = "0409";
+                string sLanguage = "0409";
                 string tmpIni = global.getAppIni();
                 if ("" != tmpIni)
-                    isELV = INIOperationClass.INIGetStringValue(tmpIni, "AppInfo", "Language", "0409");
+                    sLanguage = INIOperationClass.INIGetStringValue(tmpIni, "AppInfo", "Language", "0409");
 
-                m_data_mui.loadXML(isELV);
+                m_data_mui.loadXML(sLanguage);
             }
             catch (Exception) { 
             }

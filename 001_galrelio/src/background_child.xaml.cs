@@ -6,7 +6,7 @@ using System.Windows.Input;
 namespace galrelio
 {
     /// <summary>
-    /// background_child.xaml 的互動ションロジック
+    /// background_child.xaml 的互動邏輯
     /// </summary>
     public partial class background_child : UserControl
     {

@@ -36,10 +36,10 @@ namespace galrelio
 
         public static string getAppIni() {
             // BaseDirectory ends with a separator, so the file name is appended directly.
-            string flag = AppDomain.CurrentDomain.BaseDirectory + "IShadow.ini";
-            if (File.Exists(flag) == false)
-                flag = "";
-            return flag;
+            string sIniFile = AppDomain.CurrentDomain.BaseDirectory + "IShadow.ini";
+            if (File.Exists(sIniFile) == false)
+                sIniFile = "";
+            return sIniFile;
         }
 
         public static MainWindow m_wnd;

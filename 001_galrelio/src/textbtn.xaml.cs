@@ -6,7 +6,7 @@ using System.Windows.Input;
 namespace galrelio
 {
     /// <summary>
-    /// TextBtn.xaml 的互動?輯
+    /// TextBtn.xaml 的互動邏輯
     /// </summary>
     public partial class TextBtn : UserControl
     {
