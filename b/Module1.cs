@@ -2373,10 +2373,6 @@ namespace b
 			{
 				Module1.ThrowNestedModuleLoadException(innerException, nestedException);
 			}
-			catch
-			{
-				Module1.ThrowNestedModuleLoadException(innerException, null);
-			}
 		}
 
 		[SecurityCritical]
@@ -2426,14 +2422,6 @@ namespace b
 					Module1.CleanupOnLoadFailure(self, failure);
 				}
 				Module1.ThrowModuleLoadException(Module1.GetStringTarget((gcroot_String*)self), failure);
-			}
-			catch
-			{
-				if (counted)
-				{
-					Module1.CleanupOnLoadFailure(self, null);
-				}
-				Module1.ThrowModuleLoadException(Module1.GetStringTarget((gcroot_String*)self), null);
 			}
 		}
 
