@@ -139,7 +139,7 @@ namespace b
 					{
 						Module1.MoveChars((char*)self, heap, kept);
 					}
-					Module1.delete((void*)heap);
+					Module1.delete(heap);
 				}
 				*(int*)((IntPtr)self + 20) = 7;
 				Module1.SetStringSize(self, kept);
@@ -206,7 +206,7 @@ namespace b
 		/// </summary>
 		internal unsafe static void ReserveStrings(std.wstring_vector* self, uint _Count)
 		{
-			uint capacity = Module1.GetGrownCapacity((void*)self, 28u, _Count);
+			uint capacity = Module1.GetGrownCapacity(self, 28u, _Count);
 			if (capacity == 0u)
 			{
 				return;
@@ -250,7 +250,7 @@ namespace b
 		/// </summary>
 		internal unsafe static void ReserveDirectoryNodes(std.DirectoryNode_ptr_vector* self, uint _Count)
 		{
-			uint capacity = Module1.GetGrownCapacity((void*)self, 4u, _Count);
+			uint capacity = Module1.GetGrownCapacity(self, 4u, _Count);
 			if (capacity == 0u)
 			{
 				return;
@@ -279,7 +279,7 @@ namespace b
 		/// </summary>
 		internal unsafe static void ReservePathBuffers(std.path_buffer_vector* self, uint _Count)
 		{
-			uint capacity = Module1.GetGrownCapacity((void*)self, 32u, _Count);
+			uint capacity = Module1.GetGrownCapacity(self, 32u, _Count);
 			if (capacity == 0u)
 			{
 				return;
@@ -405,7 +405,7 @@ namespace b
 			Module1.CopyCharsChecked((char*)((IntPtr)newData + 16), copied, (char*)*(int*)self, copied);
 			if (Interlocked.Decrement(ref *(int*)((IntPtr)oldData + 12)) <= 0)
 			{
-				Module1.free((void*)oldData);
+				Module1.free(oldData);
 			}
 			*(int*)self = (int)newData + 16;
 		}
@@ -420,7 +420,7 @@ namespace b
 			{
 				Module1.ThrowOutOfMemory();
 			}
-			ATL.CStringData* newData = (ATL.CStringData*)Module1.realloc((void*)oldData, (uint)(16 + (nLength + 1) * 2));
+			ATL.CStringData* newData = (ATL.CStringData*)Module1.realloc(oldData, (uint)(16 + (nLength + 1) * 2));
 			if (newData == null)
 			{
 				Module1.ThrowOutOfMemory();
@@ -477,7 +477,7 @@ namespace b
 			*(short*)((IntPtr)text + nLength * 2) = 0;
 			if ((int)old != (int)inlineBuffer && (int)old != (int)text)
 			{
-				Module1.free((void*)old);
+				Module1.free(old);
 			}
 			*(int*)((IntPtr)self + 4) = (int)text;
 		}
@@ -509,7 +509,7 @@ namespace b
 			*(short*)((IntPtr)text + length * 2) = 0;
 			if ((int)old != (int)inlineBuffer && (int)old != (int)text)
 			{
-				Module1.free((void*)old);
+				Module1.free(old);
 			}
 			*(int*)((IntPtr)self + 4) = (int)text;
 		}
@@ -767,7 +767,7 @@ namespace b
 			finally
 			{
 				Module1.ReleaseLock();
-				Marshal.FreeHGlobal((IntPtr)(void*)first);
+				Marshal.FreeHGlobal((IntPtr)first);
 				*begin = null;
 				*end = null;
 				*size = 0u;

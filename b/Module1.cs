@@ -444,7 +444,7 @@ namespace b
 		/// </summary>
 		internal unsafe static char* MoveChars(char* _First1, char* _First2, uint _Count)
 		{
-			return (char*)(Module1.memmove((void*)_First1, (void*)_First2, _Count << 1));
+			return (char*)(Module1.memmove(_First1, _First2, _Count << 1));
 		}
 
 		/// <summary>
@@ -766,7 +766,7 @@ namespace b
 
 		internal unsafe static void DeallocateNode(std.map_node_allocator* self, std.map_tree_nod._Node* _Ptr, uint count)
 		{
-			Module1.delete((void*)_Ptr);
+			Module1.delete(_Ptr);
 		}
 
 		internal static void ThrowOutOfMemory()
@@ -860,7 +860,7 @@ namespace b
 
 		internal unsafe static void DeallocatePathBuffers(std.path_buffer_allocator* self, _path_buffer* _Ptr, uint count)
 		{
-			Module1.delete((void*)_Ptr);
+			Module1.delete(_Ptr);
 		}
 
 		/// <summary>
@@ -877,7 +877,7 @@ namespace b
 				{
 					Module1.EraseTree(self, (std.map_tree_nod._Node*)*(int*)((IntPtr)node + 8));
 					node = (std.map_tree_nod._Node*)*(int*)node;
-					Module1.delete((void*)_Rootnode);
+					Module1.delete(_Rootnode);
 					_Rootnode = node;
 				}
 				while (*(sbyte*)((IntPtr)node + 4433) == 0);
@@ -1190,7 +1190,7 @@ namespace b
 			{
 				if (!constructed)
 				{
-					Module1.delete((void*)node);
+					Module1.delete(node);
 				}
 			}
 			*(int*)self = (int)root;
@@ -1255,7 +1255,7 @@ namespace b
 				{
 					if (!constructed)
 					{
-						Module1.delete((void*)slot, (void*)slot);
+						Module1.delete(slot, slot);
 					}
 				}
 				*(int*)((IntPtr)self + 4) = *(int*)((IntPtr)self + 4) + 4;
@@ -1322,7 +1322,7 @@ namespace b
 				{
 					if (!constructed)
 					{
-						Module1.delete((void*)slot, (void*)slot);
+						Module1.delete(slot, slot);
 					}
 				}
 				*(int*)((IntPtr)self + 4) = *(int*)((IntPtr)self + 4) + 28;
@@ -1350,7 +1350,7 @@ namespace b
 				{
 					if (!constructed)
 					{
-						Module1.delete((void*)slot, (void*)slot);
+						Module1.delete(slot, slot);
 					}
 				}
 				*(int*)((IntPtr)self + 4) = *(int*)((IntPtr)self + 4) + 28;
@@ -1448,7 +1448,7 @@ namespace b
 				{
 					Module1.EraseSetTree(self, (std.set_tree_nod._Node*)*(int*)((IntPtr)node + 8));
 					node = (std.set_tree_nod._Node*)*(int*)node;
-					Module1.delete((void*)_Rootnode);
+					Module1.delete(_Rootnode);
 					_Rootnode = node;
 				}
 				while (*(sbyte*)((IntPtr)node + 17) == 0);
@@ -1564,12 +1564,12 @@ namespace b
 
 		internal unsafe static void DeallocateSetNode(std.set_node_allocator* self, std.set_tree_nod._Node* _Ptr, uint count)
 		{
-			Module1.delete((void*)_Ptr);
+			Module1.delete(_Ptr);
 		}
 
 		internal unsafe static void DeallocateDirectoryNodes(std.DirectoryNode_ptr_allocator* self, DirectoryNode** _Ptr, uint count)
 		{
-			Module1.delete((void*)_Ptr);
+			Module1.delete(_Ptr);
 		}
 
 		internal unsafe static void DestroyStringRange(std.wstring_vector* self, std.wstring* _First, std.wstring* _Last)
@@ -1594,7 +1594,7 @@ namespace b
 
 		internal unsafe static void DeallocateStrings(std.wstring_allocator* self, std.wstring* _Ptr, uint count)
 		{
-			Module1.delete((void*)_Ptr);
+			Module1.delete(_Ptr);
 		}
 
 		/// <summary>
@@ -1629,7 +1629,7 @@ namespace b
 			{
 				if (!constructed)
 				{
-					Module1.delete((void*)_Pdest, (void*)_Pdest);
+					Module1.delete(_Pdest, _Pdest);
 				}
 			}
 		}
@@ -1641,7 +1641,7 @@ namespace b
 		internal unsafe static DirectoryNode** MoveDirectoryNodes(std.DirectoryNode_ptr_vector* self, DirectoryNode** _First, DirectoryNode** _Last, DirectoryNode** _Ptr)
 		{
 			uint byteCount = (uint)(int)((((long)_Last - (long)_First) >> 2) * 4);
-			return (DirectoryNode**)((IntPtr)Module1.memmove((void*)_Ptr, (void*)_First, byteCount) + (int)byteCount);
+			return (DirectoryNode**)((IntPtr)Module1.memmove(_Ptr, _First, byteCount) + (int)byteCount);
 		}
 
 		internal unsafe static std.wstring* MoveStrings(std.wstring_vector* self, std.wstring* _First, std.wstring* _Last, std.wstring* _Ptr)
@@ -1670,7 +1670,7 @@ namespace b
 				// chars are copied so the terminator comes too, for example 5 chars move 12 bytes.
 				if ((uint)(*(int*)((IntPtr)_Right + 20)) < 8)
 				{
-					Module1.memmove((void*)self, (void*)_Right, (uint)((*(int*)((IntPtr)_Right + 16) + 1) * 2));
+					Module1.memmove(self, _Right, (uint)((*(int*)((IntPtr)_Right + 16) + 1) * 2));
 				}
 				else
 				{
@@ -1701,7 +1701,7 @@ namespace b
 			{
 				if (!constructed)
 				{
-					Module1.delete((void*)_Pdest, (void*)_Pdest);
+					Module1.delete(_Pdest, _Pdest);
 				}
 			}
 		}
@@ -2625,8 +2625,8 @@ namespace b
 						*(int*)end = (int)(void*)func;
 						end = (void*)((IntPtr)end + 4);
 						added = func;
-						*(int*)__ponexitbegin_e = (int)Module1.EncodePointer((void*)begin);
-						*(int*)__ponexitend_e = (int)Module1.EncodePointer((void*)end);
+						*(int*)__ponexitbegin_e = (int)Module1.EncodePointer(begin);
+						*(int*)__ponexitend_e = (int)Module1.EncodePointer(end);
 					}
 					catch (OutOfMemoryException)
 					{
